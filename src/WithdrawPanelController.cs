@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using BribeVo;
+using Z_Sprite;
 
 /// <summary>
 /// Confirmation dialog opened from the win panel before the player gives up the match.
