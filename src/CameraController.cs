@@ -106,7 +106,7 @@ public class CameraController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(_sceneController.CurrentGameState == GameState.OpeningAnimation
-			||( _sceneController.CurrentGameState == GameState.NotReadyGo && TutorialManager.Instance.GetTipsIndex == 0))
+			||( _sceneController.CurrentGameState == GameState.GameTutorial && TutorialManager.Instance.GetTipsIndex == 0))
 		{
 			if (Input.GetMouseButtonUp(0))
 			{
@@ -120,10 +120,6 @@ public class CameraController : MonoBehaviour {
 
 	
 	public void resetCameraPos()
-	{
-	}
-	
-	private void _resetCameraPos()
     {
         transform.position = startPosition;
         Debug.LogWarning("resetCamera");
@@ -134,7 +130,7 @@ public class CameraController : MonoBehaviour {
 	/// </summary>
 	public void StartCalcCamera()
 	{
-        if (_sceneController.CurrentGameState == GameState.NotReadyGo)
+        if (_sceneController.CurrentGameState == GameState.GameTutorial)
         {
             TutorialManager.Instance.HidTips();
         }
@@ -161,7 +157,7 @@ public class CameraController : MonoBehaviour {
 		// Repeated taps can queue several of these. The first to finish stops the rest, so
 		// StartGame runs once.
 		StopAllCoroutines ();
-        if (_sceneController.CurrentGameState != GameState.NotReadyGo)
+        if (_sceneController.CurrentGameState != GameState.GameTutorial)
         {
             _sceneController.StartGame();
         }

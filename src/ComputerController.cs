@@ -545,7 +545,7 @@ public class ComputerController : MonoBehaviour
                 ballMoveController = tennisBall.GetComponent<BallMoveController>();
             }
             Vector3 ballVelocity = Vector3.zero;
-            if (_sceneController.CurrentGameState != GameState.OpeningAnimation)
+            if (_sceneController.CurrentGameState != GameState.GameTutorial)
             {
                 ballVelocity.y = 0.3f;
             }
@@ -566,7 +566,7 @@ public class ComputerController : MonoBehaviour
             ballVelocity.z = Random.Range(ballVelocity.z - 4f, ballVelocity.z + 2f);
             bool flag = ballMoveController.CalcTargetPosition(timeToFloor, ballVelocity, false, currentPlayerTag, SceneController.Instance.isRightServer);
             _PlayerController.StartMoveToTarget(tennisBall.position, ballVelocity, timeToFloor, flag);
-            if (_sceneController.CurrentGameState == GameState.OpeningAnimation)
+            if (_sceneController.CurrentGameState == GameState.GameTutorial)
             {
                 StartCoroutine(ShowTips());
             }

@@ -52,6 +52,9 @@ public class MainMenuController : MonoBehaviour
 
     [Header("快速游戏界面")]
     public GameObject quicklyGamePanel;
+    public GameObject buttonOne;
+    public GameObject buttonThree;
+    public GameObject buttonFive;
 
 
     [Header("设置菜单")]
@@ -72,6 +75,8 @@ public class MainMenuController : MonoBehaviour
     #endregion
 
     public GameObject quitPanel;
+    public GameObject buttonQuitYes;
+    public GameObject buttonQuitNo;
     [Space(10)]
     public SceneMask sceneMask;
 
@@ -120,6 +125,12 @@ public class MainMenuController : MonoBehaviour
         buttonGetCoin.SetButtonClick(BuyCoin);
 
         buttonEquipment.SetButtonClick(ShowEquipPanel);
+
+        buttonOne.SetButtonClick(ButtonOneClick);
+        buttonThree.SetButtonClick(ButtonThreeClick);
+        buttonFive.SetButtonClick(ButtonFiveClick);
+        buttonQuitYes.SetButtonClick(Application.Quit);
+        buttonQuitNo.SetButtonClick(() => { quitPanel.SetActive(false); _GameManager.MainUIState = MainMenuUI.MainUI; });
         #endregion
         // This subscription is removed in OnDestroy. Without that, a destroyed menu would still
         // receive ad rewards.

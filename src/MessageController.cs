@@ -80,6 +80,11 @@ public class MessageController : MonoBehaviour {
     }
 
     public void SetSpriteGood() {
+        if (_gameManager.LanguageIsChinese) {
+            imageMessage.sprite = spriteGoodC;
+        } else {
+            imageMessage.sprite = spriteGood;
+        }
     }
 
 

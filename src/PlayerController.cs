@@ -406,7 +406,7 @@ public class PlayerController : MonoBehaviour
 	}
     void Update()
     {
-		if((_sceneController.CurrentGameState == GameState.IsGaming || _sceneController.CurrentGameState == GameState.Tutorlize) && _sceneController.CurrentPlayState == PlayState.GameBegain)
+		if((_sceneController.CurrentGameState == GameState.IsGaming || _sceneController.CurrentGameState == GameState.GameTutorial) && _sceneController.CurrentPlayState == PlayState.RoundPlaying)
         { 
 			switch (currentPlayerTag)
 			{
@@ -422,7 +422,7 @@ public class PlayerController : MonoBehaviour
 							if (Input.GetMouseButtonUp(0))
 							{
 								touchDirection = Input.mousePosition - touchBeganPosition;
-								if (_sceneController.CurrentGameState == GameState.Tutorlize)
+								if (_sceneController.CurrentGameState == GameState.GameTutorial)
                                 {
                                     if(TutorialManager.Instance.GetTipsIndex > 0 && TutorialManager.Instance.CarryOn)
                                     {
@@ -606,7 +606,7 @@ public class PlayerController : MonoBehaviour
 				else
 				{
 					// 1.5秒没有接到球，打丢球
-					if(_sceneController.CurrentGameState != GameState.Tutorlize)
+					if(_sceneController.CurrentGameState != GameState.GameTutorial)
                     {
 						// Outside the tutorial, a serve with no second swipe within 1.5 s of the
 						// toss is dropped. Bounce restarts after 1 s.
@@ -649,7 +649,7 @@ public class PlayerController : MonoBehaviour
             // is told where it will land.
             tempTennisballPos = new Vector3(tennisBall.position.x, tennisBall.position.y, tennisBall.position.z);
 
-			if(_sceneController.CurrentGameState != GameState.Tutorlize)
+			if(_sceneController.CurrentGameState != GameState.GameTutorial)
             {
 				_tempCurVelocity = new Vector3(3f, -3f, 15f);
 			}
@@ -1152,7 +1152,7 @@ public class PlayerController : MonoBehaviour
 		}
 
 		_tempCurVelocity = Vector3.zero;
-		if (_sceneController.CurrentGameState != GameState.Tutorlize)
+		if (_sceneController.CurrentGameState != GameState.GameTutorial)
 		{
 			_tempCurVelocity.y = 0.3f;
 		}
@@ -1190,7 +1190,7 @@ public class PlayerController : MonoBehaviour
 
         float touchDeltaDegree = 0f;
         touchDeltaDegree = Vector3.Angle(Vector3.right, touchDirection);
-		if(_sceneController.CurrentGameState == GameState.Tutorlize)
+		if(_sceneController.CurrentGameState == GameState.GameTutorial)
         {
 			touchDeltaDegree = Mathf.Clamp(touchDeltaDegree, 20f, 140f);
 		}
@@ -1501,7 +1501,7 @@ public class PlayerController : MonoBehaviour
 
 	public void UpdateTips()
     {
-		if (_sceneController.CurrentGameState == GameState.Tutorlize )
+		if (_sceneController.CurrentGameState == GameState.GameTutorial )
 		{
 			TutorialManager.Instance.ShowTips();
 		}

@@ -211,6 +211,7 @@ public class SceneController : MonoBehaviour
 
         tutorlizeUI.SetActive(true);
         gameUI.SetActive(false);
+        _MenuController = this.gameObject.GetComponent<MenuController>();
 
         switch (_gameManager.CurrentPlayerMode)
         {
