@@ -312,12 +312,14 @@ public class GameManager : MonoBehaviour
         PlayerPrefs.SetInt(field.ToString() + "LproWin72", -1);
         PlayerPrefs.SetInt(field.ToString() + "LproWin120", -1);
         PlayerPrefs.SetInt(field.ToString() + "LproWin3024", -1);
+        PlayerPrefs.SetInt(field.ToString() + "LproWin362880", -1);
         PlayerPrefs.SetInt(field.ToString() + "RproWin6", -1);
         PlayerPrefs.SetInt(field.ToString() + "RproWin20", -1);
         PlayerPrefs.SetInt(field.ToString() + "RproWin42", -1);
         PlayerPrefs.SetInt(field.ToString() + "RproWin72", -1);
         PlayerPrefs.SetInt(field.ToString() + "RproWin120", -1);
         PlayerPrefs.SetInt(field.ToString() + "RproWin3024", -1);
+        PlayerPrefs.SetInt(field.ToString() + "RproWin362880", -1);
         PromotionLevel = -1;
     }
     public void ResetAllPromotion()
