@@ -192,7 +192,7 @@ namespace UnityEngine
                     else
                     {
                         if (b.enabledCalled) SetEnabledState(b, false);
-                        if (b is MonoBehaviour mb) StopCoroutines(mb, null);
+                        if (b is MonoBehaviour mb) StopCoroutines(mb);
                     }
                 }
             }
@@ -227,7 +227,7 @@ namespace UnityEngine
             }
             c.destroyed = true;
             components.Remove(c);
-            if (c is MonoBehaviour mb) StopCoroutines(mb, null);
+            if (c is MonoBehaviour mb) StopCoroutines(mb);
         }
         #endregion
 
@@ -324,9 +324,9 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Coroutine only)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (Coroutine co in coroutines.Where(c => c.owner == (object)owner && (only == null || c == only))) co.done = true;
+            foreach (Coroutine co in coroutines.Where(c => c.owner == (object)owner)) co.done = true;
         }
 
         static void Advance(Coroutine co)
@@ -363,7 +363,6 @@ namespace UnityEngine
         }
 
         internal static void Schedule(MonoBehaviour owner, string method, float time) => invokes.Add((owner, method, Time.time + time));
-        internal static void CancelInvokes(MonoBehaviour owner) => invokes.RemoveAll(i => i.owner == (object)owner);
 
         static void RunInvokes()
         {

@@ -12,23 +12,21 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
+        public static float realtimeSinceStartup { get; private set; }
         public static float deltaTime => inFixed ? fixedDeltaTime : frameDelta;
         public static float unscaledDeltaTime => unscaledDelta;
-        public static int frameCount => Engine.Frame;
 
         internal static void Advance(float unscaled)
         {
             unscaledDelta = unscaled;
-            unscaledTime += unscaled;
+            realtimeSinceStartup += unscaled;
             frameDelta = unscaled * timeScale;
             time += frameDelta;
         }
 
         internal static void Reset()
         {
-            time = unscaledTime = frameDelta = unscaledDelta = 0f;
+            time = realtimeSinceStartup = frameDelta = unscaledDelta = 0f;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
         }
@@ -53,11 +51,9 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; private set; }
         public static int touchCount => frameTouches.Count;
         public static Touch[] touches => frameTouches.ToArray();
-        public static Touch GetTouch(int index) => frameTouches[index];
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
         public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
-        public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
 
         internal static void NextFrame()
         {

@@ -1,0 +1,40 @@
+using System.IO;
+using TennisStart;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TennisTests
+{
+	/// <summary>Starts the game as the start program does, on a fresh prefs file, and runs typed commands.</summary>
+	public class Game
+	{
+		public readonly StringWriter Output = new StringWriter();
+		public readonly Runner Runner;
+		public readonly string PrefsPath;
+
+		public Game(string lang = "en", string prefsPath = null, int seed = 1, bool load = true)
+		{
+			PrefsPath = prefsPath ?? Path.Combine(Path.GetTempPath(), "tennis-test-" + Path.GetRandomFileName() + ".prefs");
+			Engine.PrefsPath = PrefsPath;
+			Engine.Language = lang == "zh" ? SystemLanguage.ChineseSimplified : SystemLanguage.English;
+			Engine.ShowDebugLog = false;
+			Engine.Reset();
+			Random.InitState(seed);
+			Runner = new Runner(Output);
+			Scenes.RegisterAll();
+			if (load) Engine.LoadSceneNow("LoadingScene");
+		}
+
+		/// <summary>Runs the commands, one a line, and returns what they printed.</summary>
+		public string Do(params string[] commands)
+		{
+			var start = Output.GetStringBuilder().Length;
+			foreach (string c in commands) Runner.Execute(c);
+			return Output.ToString().Substring(start);
+		}
+
+		public static int Pref(string key) => PlayerPrefs.GetInt(key, int.MinValue);
+	}
+}
