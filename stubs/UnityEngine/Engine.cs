@@ -98,9 +98,9 @@ namespace UnityEngine
             if (building > 0) return;
             var woken = held.ToList();
             held.Clear();
+            foreach (GameObject go in AllLive()) go.wasActive = go.activeInHierarchy;
             foreach (Behaviour b in woken)
                 if (!b.destroyed && b.gameObject.activeInHierarchy) Wake(b);
-            foreach (GameObject go in AllLive()) go.wasActive = go.activeInHierarchy;
         }
 
         public static void MakePrefab(GameObject root)
@@ -247,9 +247,9 @@ namespace UnityEngine
             if (building == 0)
             {
                 foreach (Behaviour b in made.OfType<Behaviour>()) held.Remove(b);
+                foreach (Transform t in copy.transform.Walk(false)) t.gameObject.wasActive = t.gameObject.activeInHierarchy;
                 foreach (Behaviour b in made.OfType<Behaviour>().ToList())
                     if (!b.destroyed && b.gameObject.activeInHierarchy) Wake(b);
-                foreach (Transform t in copy.transform.Walk(false)) t.gameObject.wasActive = t.gameObject.activeInHierarchy;
             }
             return copy;
         }
