@@ -171,7 +171,7 @@ public class CameraController : MonoBehaviour {
 
         // When player one is not serving, the computer serves in the single-player modes. In
         // two-player mode nothing starts here.
-        if (!GameManager.Instance.CurrentIsPlayerOneServer)
+        if (_sceneController.servePlayer == PlayerTag.Computer)
 		{
 			switch(GameManager.Instance.CurrentPlayerMode)
 			{

@@ -681,6 +681,7 @@ public class ComputerController : MonoBehaviour
     /// </summary>
     public void StartServeBall()
     {
+        StopAllCoroutines();
         StartCoroutine(ServeBall());
     }
     /// <summary>

@@ -305,9 +305,9 @@ public class WinPanelController : MonoBehaviour
         }
         else
         {
-			// Promotion shows the prize panel instead, marks a terminal panel as showing, and
-			// hides this panel.
-			prizePanel.gameObject.SetActive(true);
+			// Promotion asks for confirmation first (its Yes shows the prize panel), marks a
+			// terminal panel as showing, and hides this panel.
+			withdrawPanel.SetActive(true);
             MenuController.Instance.isTerminalPanelShow = true;
             this.gameObject.SetActive(false);
 
