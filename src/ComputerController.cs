@@ -674,7 +674,7 @@ public class ComputerController : MonoBehaviour
         ResetAllToggle();
         currentAnimator.SetTrigger("bounce");
         virtualBall.SetActive(true);
-        StartCoroutine(ServeBall());
+        StartServeBall();
     }
     /// <summary>
     /// 准备发球时，让电脑播放左脚推地的动画，并开始发球
