@@ -301,7 +301,7 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Takes this field's weight out of the progress sum and marks the listed L and R winner slots
-    /// as -1. The literal keys must match the ones SetPromotionWinner builds.
+    /// and this field's level as -1. The literal keys must match the ones SetPromotionWinner builds.
     /// </summary>
     public void ResetPromotion(FieldMode field)
     {
@@ -320,7 +320,7 @@ public class GameManager : MonoBehaviour
         PlayerPrefs.SetInt(field.ToString() + "RproWin120", -1);
         PlayerPrefs.SetInt(field.ToString() + "RproWin3024", -1);
         PlayerPrefs.SetInt(field.ToString() + "RproWin362880", -1);
-        PromotionLevel = -1;
+        PlayerPrefs.SetInt(field.ToString() + keyPromotionLevel, -1);
     }
     public void ResetAllPromotion()
     {

@@ -75,6 +75,11 @@ namespace TennisTests
 			gm.SetPromotionField(weight - 1);
 			gm.ResetPromotion(field);
 			Assert.Equal(weight - 1, gm.GetPromotionField());
+			// Every court's level is cleared, not the selected court's.
+			gm.PromotionLevel = 2;
+			gm.SelectedField = field == FieldMode.Hard ? FieldMode.Clay : FieldMode.Hard;
+			gm.ResetAllPromotion();
+			Assert.Equal(-1, Game.Pref(field + "proLevel"));
 		}
 
 		[Theory]
