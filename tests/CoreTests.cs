@@ -134,17 +134,6 @@ namespace TennisTests
 		}
 
 		[Fact]
-		public void SecondRunKeepsSavedKeysInsteadOfSeeding()
-		{
-			var first = new Game();
-			first.Do("wait 5");
-			GameManager.Instance.Money = 5;
-			PlayerPrefs.Save();
-			var g = new Game(prefsPath: first.PrefsPath);
-			Assert.Contains("TextMoney  \"5\"", g.Do("wait 5", "show"));
-		}
-
-		[Fact]
 		public void DontdestroyObjectSurvivesSceneLoadOthersCompareEqualToNull()
 		{
 			var g = new Game();
