@@ -14,9 +14,13 @@ namespace TennisTests
 		public readonly Runner Runner;
 		public readonly string PrefsPath;
 
+		// The prefs files of one test run, removed when it ends.
+		static readonly string Folder = Directory.CreateTempSubdirectory("tennis-tests").FullName;
+		static Game() => System.AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(Folder, true);
+
 		public Game(string lang = "en", string prefsPath = null, int seed = 1, bool load = true)
 		{
-			PrefsPath = prefsPath ?? Path.Combine(Path.GetTempPath(), "tennis-test-" + Path.GetRandomFileName() + ".prefs");
+			PrefsPath = prefsPath ?? Path.Combine(Folder, Path.GetRandomFileName() + ".prefs");
 			Engine.PrefsPath = PrefsPath;
 			Engine.Language = lang == "zh" ? SystemLanguage.ChineseSimplified : SystemLanguage.English;
 			Engine.ShowDebugLog = false;
