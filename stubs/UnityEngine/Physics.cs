@@ -55,6 +55,8 @@ namespace UnityEngine
             touching = now;
             foreach (var (a, b) in entered)
             {
+                // An object deactivated by an earlier callback of this step gets no more messages.
+                if (!a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy) continue;
                 Engine.Invoke(a.gameObject, "OnTriggerEnter", b);
                 Engine.Invoke(b.gameObject, "OnTriggerEnter", a);
             }
