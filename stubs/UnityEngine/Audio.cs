@@ -24,7 +24,6 @@ namespace UnityEngine
             if (playing) LastPlayed = clip;
         }
         public void Pause() => paused = true;
-        public void Stop() { playing = paused = false; time = oneShotLeft = 0; }
         public void PlayOneShot(AudioClip clip, float volumeScale = 1)
         {
             if (clip == null) { Debug.LogWarning("PlayOneShot was called with a null AudioClip."); return; }

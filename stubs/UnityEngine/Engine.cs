@@ -27,7 +27,6 @@ namespace UnityEngine
         public static event Action Resetting;
         public static bool QuitRequested;
         public static string CurrentSceneName { get; private set; }
-        public static int Frame { get; private set; }
 
         static readonly List<GameObject> roots = new List<GameObject>();
         static readonly List<Component> components = new List<Component>();
@@ -63,7 +62,7 @@ namespace UnityEngine
             foreach (GameObject go in roots.ToList())
                 foreach (Transform t in go.transform.Walk(false)) { t.gameObject.destroyed = true; t.gameObject.components.ForEach(c => c.destroyed = true); }
             roots.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); scenes.Clear(); held.Clear(); nextFrameInput.Clear();
-            building = 0; pendingScene = null; pendingAsync = null; fixedAccumulator = 0; Frame = 0; QuitRequested = false; CurrentSceneName = null;
+            building = 0; pendingScene = null; pendingAsync = null; fixedAccumulator = 0; QuitRequested = false; CurrentSceneName = null;
             Time.Reset();
             Input.Reset();
             Resetting?.Invoke();
@@ -402,7 +401,6 @@ namespace UnityEngine
 
         public static void Step()
         {
-            Frame++;
             Input.NextFrame();
             foreach (Action a in nextFrameInput.ToList()) a();
             nextFrameInput.Clear();

@@ -8,14 +8,12 @@ namespace UnityEngine
     public abstract class Collider : Component
     {
         public bool isTrigger;
-        public Vector3 center;
 
         protected Collider() => PhysicsWorld.all.Add(this);
 
         // A box has half extents and no radius; a sphere is a point with a radius.
         internal abstract Vector3 Half(Vector3 scale);
         internal abstract float Radius(Vector3 scale);
-        internal Vector3 World(Vector3 scale) => transform.position + Vector3.Scale(center, scale);
     }
 
     public class BoxCollider : Collider
@@ -66,7 +64,7 @@ namespace UnityEngine
         static bool Overlap(Collider a, Collider b)
         {
             Vector3 sa = a.transform.lossyScale, sb = b.transform.lossyScale;
-            Vector3 d = a.World(sa) - b.World(sb), ha = a.Half(sa), hb = b.Half(sb);
+            Vector3 d = a.transform.position - b.transform.position, ha = a.Half(sa), hb = b.Half(sb);
             float gx = Math.Max(0f, Math.Abs(d.x) - ha.x - hb.x), gy = Math.Max(0f, Math.Abs(d.y) - ha.y - hb.y), gz = Math.Max(0f, Math.Abs(d.z) - ha.z - hb.z);
             float r = a.Radius(sa) + b.Radius(sb);
             return gx * gx + gy * gy + gz * gz <= r * r;

@@ -45,7 +45,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Keys[key] = value;
         public static void SetFloat(string key, float value) => Keys[key] = value;
         public static void SetString(string key, string value) => Keys[key] = value;
-        public static bool HasKey(string key) => Keys.ContainsKey(key);
         public static void DeleteKey(string key) => Keys.Remove(key);
 
         static string Text(object v) => Convert.ToString(v, CultureInfo.InvariantCulture);

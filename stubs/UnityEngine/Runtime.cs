@@ -120,9 +120,8 @@ namespace UnityEngine
         internal string sceneName;
         public bool allowSceneActivation = true;
         public float progress { get; private set; }
-        public bool isDone { get; private set; }
         internal void Progress() => progress = Mathf.Min(0.9f, progress + 0.45f);
-        internal void Finish() { progress = 1f; isDone = true; }
+        internal void Finish() => progress = 1f;
     }
 }
 
