@@ -18,9 +18,14 @@ public class QuicklyGamePanel : MonoBehaviour {
 		_gameManager = GameManager.Instance;
 	}
 
+	// The head sprites of the player's list.
+	Sprite[] Heads {
+		get { return _gameManager.CurrentPlayerIsMan ? _gameManager.manHeadSprites : _gameManager.womanHeadSprites; }
+	}
+
 	void OnEnable()
 	{
-		var heads = _gameManager.CurrentPlayerIsMan ? _gameManager.manHeadSprites : _gameManager.womanHeadSprites;
+		var heads = Heads;
 		// Draws from the list less one and skips the player's index, so the opponent is never the player.
 		int id = Random.Range(0, heads.Length - 1);
 		_gameManager.currentComputerID = id < _gameManager.currentPlayerID ? id : id + 1;
@@ -33,7 +38,7 @@ public class QuicklyGamePanel : MonoBehaviour {
 	{
 		// Shows a newly chosen player once; the flag is cleared.
 		if (_gameManager.ShouldShowPlayerID_Quick) {
-			imagePlayer.sprite = (_gameManager.CurrentPlayerIsMan ? _gameManager.manHeadSprites : _gameManager.womanHeadSprites)[_gameManager.currentPlayerID];
+			imagePlayer.sprite = Heads[_gameManager.currentPlayerID];
 			_gameManager.ShouldShowPlayerID_Quick = false;
 		}
 	}

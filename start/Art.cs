@@ -21,7 +21,6 @@ namespace TennisStart
 		public static AudioClip Clip(string name, float seconds = 0.5f) => AudioClip.Create(name, seconds);
 
 		/// <summary>name0 … name(count-1), e.g. Hat0…Hat3.</summary>
-		public static Sprite[] Sprites(string name, int count) => Enumerable.Range(0, count).Select(i => Sprite(name + i)).ToArray();
 		public static Texture[] Textures(string name, int count) => Enumerable.Range(0, count).Select(i => Texture(name + i)).ToArray();
 
 		/// <summary>The players of Resources/Man.xml or Woman.xml, in order.</summary>

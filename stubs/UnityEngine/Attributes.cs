@@ -13,7 +13,7 @@ namespace UnityEngine
     public class HideInInspector : Attribute { }
 
     public enum SystemLanguage { English, Chinese, ChineseSimplified, ChineseTraditional }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum FontStyle { Normal }
 
     /// <summary>The ball's trail; nothing is drawn.</summary>
     public class TrailRenderer : Component

@@ -6,8 +6,7 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1;
-        /// <summary>Playback position of clip, in seconds.</summary>
-        public float time;
+        float time;	// playback position of clip, in seconds
         /// <summary>Stand-in's own: the clip last started by Play or PlayOneShot, for tests.</summary>
         public AudioClip LastPlayed;
         bool playing, paused;

@@ -20,7 +20,7 @@ namespace UnityEngine
         public static int ScreenWidth = 1280, ScreenHeight = 720;
         public static bool ShowDebugLog = true;
         public static Action<string> Output = Console.WriteLine;
-        public const float FrameTime = 0.02f;
+        const float FrameTime = 0.02f;
         #endregion
 
         public static event Action<float, float> TweenUpdate;
@@ -88,7 +88,7 @@ namespace UnityEngine
         }
 
         /// <summary>Runs a builder with the life cycle held, then wakes what it made in creation order.</summary>
-        public static void Build(Action build)
+        static void Build(Action build)
         {
             building++;
             try { build(); }

@@ -136,7 +136,6 @@ namespace UnityEngine.UI
         public class SliderEvent : UnityEvent<float> { }
 
         public SliderEvent onValueChanged = new SliderEvent();
-        public float minValue, maxValue = 1f;
         float valueField;
 
         public float value
@@ -144,7 +143,7 @@ namespace UnityEngine.UI
             get => valueField;
             set
             {
-                value = Mathf.Clamp(value, minValue, maxValue);
+                value = Mathf.Clamp(value, 0f, 1f);
                 if (valueField == value) return;
                 valueField = value;
                 onValueChanged.Invoke(value);
