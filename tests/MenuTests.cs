@@ -263,6 +263,7 @@ namespace TennisTests
 			Assert.Equal("playing=BGMusic", At(g.Do("slide Canvas/Setting/SliderBgVolume 0.5", "show"), "Main Camera"));
 			s = Run(g, "Setting/ToggleTieBreak", "Setting/ToggleEffectMusic", "Setting/ToggleBgMusic", "show");
 			Assert.Equal(new[] { "off", "off", "off" }, Controls.Skip(1).Take(3).Select(c => Name(s, "Setting/" + c)));
+			Assert.Null(At(s, "Main Camera"));	// music off pauses it at once
 			Assert.Equal(new[] { 2, 0, 0, 0 }, new[] { "difficultyLevel", "TieBreak", "EffectMusic", "BgMusic" }.Select(Game.Pref));
 
 			Shows(Run(g, Back, W, "show"), "MainUI", "Setting");
@@ -276,6 +277,8 @@ namespace TennisTests
 			s = Run(g, "show", "MainUI/ButtonSetting", W, "show");
 			Assert.DoesNotContain("playing=BGMusic", s);
 			Assert.Equal(new[] { "2", "off", "off", "off", "value=0.5" }, Controls.Select(c => Name(s, "Setting/" + c)));
+			Assert.Equal("playing=BGMusic", At(Run(g, "Setting/ToggleBgMusic", "show"), "Main Camera"));	// and on plays it at once
+			Assert.Equal((1, 0.5f), (Game.Pref("BgMusic"), Camera.main.GetComponent<AudioSource>().volume));
 		}
 
 		[Fact]
