@@ -75,7 +75,7 @@ public class GameManager : MonoBehaviour
     private SystemLanguage _currentLanguage;
 
     private MainMenuUI mainUIState;
-    private int roundCount = 0;
+    private int roundCount = 1;
 
     private bool FXIsOn = true;
     private bool tieBreakIsOn = true;

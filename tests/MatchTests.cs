@@ -21,11 +21,12 @@ namespace TennisTests
 			return g;
 		}
 
+		// rounds null races without choosing, which plays one round.
 		static Game Quick(int seed = 1, string rounds = "ButtonOne", bool tutorialDone = true)
 		{
 			var g = Menu(seed, tutorialDone);
 			g.Do("click Canvas/MainUI/ButtonExhibition", "wait 1", "click Canvas/ChoosePlayer/ButtonContinue", "wait 1",
-				"click Canvas/QuickGame/" + rounds, "click Canvas/ButtonRace", "wait 4");
+				rounds == null ? "wait 0" : "click Canvas/QuickGame/" + rounds, "click Canvas/ButtonRace", "wait 4");
 			return g;
 		}
 
@@ -68,9 +69,9 @@ namespace TennisTests
 		}
 
 		// Ends the game at once through SceneController's own scoring, then waits for the result panel.
-		static void LoseGame(Game g)
+		static void LoseGame(Game g, int points = 4)
 		{
-			for (int i = 0; i < 4; i++) SceneController.Instance.HitScore(PlayerTag.Computer);
+			for (int i = 0; i < points; i++) SceneController.Instance.HitScore(PlayerTag.Computer);
 			g.Do("wait 3.5");
 		}
 
@@ -179,7 +180,7 @@ namespace TennisTests
 		[Fact]
 		public void QuickGameLostShowsFailedAndRematchStartsAgain()
 		{
-			var g = Quick(2);
+			var g = Quick(2, null);
 			Play(g, () => On(Win + "textTittle"));
 			Assert.Equal("FAILED", T(Win + "textTittle"));
 			Assert.Equal("+ 0", T(Win + "textPrize"));
@@ -190,6 +191,9 @@ namespace TennisTests
 			Assert.Equal("0-0", Score());
 			StepUntil(() => Anim("Player") == "bounce");
 			Play(g, () => T(Hud + "TextComputerScore") == "15");
+			LoseGame(g, 3);
+			g.Do("click Canvas/WinPanel/buttonMain", "wait 2");
+			Assert.True(On("Canvas/QuickGame"));
 		}
 
 		[Fact]
