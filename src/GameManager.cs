@@ -301,7 +301,8 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Takes this field's weight out of the progress sum and marks the listed L and R winner slots
-    /// and this field's level as -1. The literal keys must match the ones SetPromotionWinner builds.
+    /// and this field's level as -1, and drops its saved match. The literal keys must match the ones
+    /// SetPromotionWinner builds.
     /// </summary>
     public void ResetPromotion(FieldMode field)
     {
@@ -321,6 +322,7 @@ public class GameManager : MonoBehaviour
         PlayerPrefs.SetInt(field.ToString() + "RproWin3024", -1);
         PlayerPrefs.SetInt(field.ToString() + "RproWin362880", -1);
         PlayerPrefs.SetInt(field.ToString() + keyPromotionLevel, -1);
+        PlayerPrefs.SetInt(field.ToString() + "alreadySave", 0);
     }
     public void ResetAllPromotion()
     {

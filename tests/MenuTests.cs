@@ -174,6 +174,12 @@ namespace TennisTests
 			Assert.Contains("scene MiddleScene\n", resumed);
 			Assert.Equal(Under(played, F), Under(resumed, F));
 			Assert.Equal(0, Game.Pref("HardalreadySave"));
+
+			// Saved again, then the tour is ended: the next entry is a new tour, with the coin toss and its fee.
+			Run(g, "GameUI/ButtonPause", "PausePanel/ButtonSaveQuit", "wait 2", Back, W, Back, W, "send Advertisement UpdateReward 200000");
+			string entered = Run(g, Slam, W, Hard, W, Go, W, "show");
+			Assert.Contains("scene MainMenuScene\n", entered);
+			Assert.NotNull(At(entered, "CoinToss/ButtonToss"));
 		}
 
 		[Fact]
