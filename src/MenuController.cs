@@ -459,13 +459,15 @@ public class MenuController : MonoBehaviour {
             }
 
             // 设定状态为DEUCE
-            if (playerScore == computerScore && (playerScore + computerScore) != 0) {
+            if (playerScore == computerScore && playerScore >= 3) {
                 if (_gameManager.LanguageIsChinese) {
                     textMatchInfo.text = "平分";
                 } else {
                     textMatchInfo.text = "Deuce";
                 }
                 textMatchInfo.gameObject.SetActive(true);
+            } else {
+                textMatchInfo.gameObject.SetActive(false);
             }
         }
     }

@@ -61,15 +61,15 @@ namespace TennisTests
 		{
 			Tour();
 			Points("PC");
-			Assert.Equal(("15-15", "15 — 15", "all"), (Score, Message, Call));
+			Assert.Equal(("15-15", "15 — 15", "all", null), (Score, Message, Call, T("GameUI/TextMatchInfo")));
 			Points("PCC");
 			Assert.Equal(("30-40", "30 — 40"), (Score, Message));
 			Points("P");
 			Assert.Equal(("40-40", "40 — 40", "deuce", "Deuce"), (Score, Message, Call, T("GameUI/TextMatchInfo")));
 			Points("C");
-			Assert.Equal(("40-AD", "40 — AD", "receiver"), (Score, Message, Call));
+			Assert.Equal(("40-AD", "40 — AD", "receiver", null), (Score, Message, Call, T("GameUI/TextMatchInfo")));
 			Points("P");
-			Assert.Equal(("40-40", "deuce"), (Score, Call));
+			Assert.Equal(("40-40", "deuce", "Deuce"), (Score, Call, T("GameUI/TextMatchInfo")));
 			Points("P");
 			Assert.Equal(("AD-40", "AD — 40", "server"), (Score, Message, Call));
 			Points("P");
