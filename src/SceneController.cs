@@ -64,6 +64,7 @@ public class SceneController : MonoBehaviour
     public int serverFouledCount = 2;                                      //发球失误次数
     private int roundCount = 1;                                             //比赛场数
     private bool recordServe = true;                                        //是否记录发球失误次数 
+    private bool resumedServe;                                              //恢复的比赛：开局时交还保存的发球方和发球区
     public int com_serve_total = 0;                         //电脑发球总数
     public int com_serve_fault = 0;                           //电脑发球失误次数
     public int pone_serve_total = 0;                        //玩家发球总数
@@ -177,6 +178,10 @@ public class SceneController : MonoBehaviour
             _audioManager.PeriodIsTB = PlayerPrefs.GetInt(_gameManager.SelectedField.ToString() + "ISTB", 0) == 1 ? true : false;
 
             isRightServer = SI == 0 ? true : false;
+            // InitlizePlayer picked the server before the save was read; StartGame sets both sides up.
+            servePlayer = _gameManager.CurrentIsPlayerOneServer ? PlayerTag.People : PlayerTag.Computer;
+            _MenuController.SwitchServeImage(servePlayer);
+            resumedServe = true;
         }
         else
         {
@@ -735,6 +740,11 @@ public class SceneController : MonoBehaviour
     public void StartGame()
     {
         currentGameState = GameState.IsGaming;
+        if (resumedServe)
+        {
+            resumedServe = false;
+            ReserverBall(false, -1);
+        }
         _MenuController.ShowPromotionSet(playerWinGameCount, computerWinGameCount);
 
         if (playerScore == 0 && computerScore == 0 && _audioManager.PeriodIsTB == true)

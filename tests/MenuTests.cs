@@ -170,10 +170,14 @@ namespace TennisTests
 			Assert.Equal("97500", Name(menu, Money));	// 250000 - 150000 fee - 2500
 			Assert.Equal(1, Game.Pref("HardalreadySave"));
 
-			string resumed = Run(g, Go, "wait 2", "show");
+			// A new run resumes it: the same score and server (in the HUD), serving from the saved side.
+			Assert.Equal((0, 1), (Game.Pref("HardplayerSaveServer"), Game.Pref("HardServerIsRight")));	// the player, from the left
+			g = Restart(g);
+			string resumed = Run(g, Slam, W, Hard, W, Go, "wait 2", "show");
 			Assert.Contains("scene MiddleScene\n", resumed);
 			Assert.Equal(Under(played, F), Under(resumed, F));
 			Assert.Equal(0, Game.Pref("HardalreadySave"));
+			Assert.Equal(-0.96f, GameObject.FindGameObjectWithTag("Player").transform.position.x, 2);
 
 			// Saved again, then the tour is ended: the next entry is a new tour, with the coin toss and its fee.
 			Run(g, "GameUI/ButtonPause", "PausePanel/ButtonSaveQuit", "wait 2", Back, W, Back, W, "send Advertisement UpdateReward 200000");
