@@ -1100,8 +1100,9 @@ public class SceneController : MonoBehaviour
         {
             // A break point exists when the receiver is one point from taking the game. The four
             // branches cover the receiver scoring to reach that position and the server losing a
-            // point into it.
-            if (tag != servePlayer)
+            // point into it. Player 2 scores as People2 but serves as Computer, so the sides are
+            // compared as player one or not.
+            if ((tag == PlayerTag.People) != (servePlayer == PlayerTag.People))
             {
                 if (tag == PlayerTag.Computer || tag == PlayerTag.People2)
                 {

@@ -26,16 +26,17 @@ namespace TennisTests
 		}
 
 		// A point as a rally ends it: on the computer's serve the ball goes up first and is stopped as a border stops it.
+		// '2' is player two's point in a two-player match, where nothing serves by itself.
 		void Points(string who)
 		{
 			foreach (char c in who)
 			{
-				if (s.servePlayer == C)
+				if (s.servePlayer == C && GameManager.Instance.CurrentPlayerMode != PlayerMode.TwoPlayer)
 				{
 					for (int i = 0; i < 400 && GameObject.Find("Tennis") == null; i++) Engine.Step();
 					GameObject.Find("Tennis").GetComponent<BallMoveController>().ResetAll();
 				}
-				s.HitScore(c == 'P' ? P : C);
+				s.HitScore(c == 'P' ? P : c == '2' ? PlayerTag.People2 : C);
 				Engine.Run(2.5f);
 			}
 		}
@@ -152,6 +153,17 @@ namespace TennisTests
 			Assert.Equal(C, s.servePlayer);
 			Game('P', false);
 			Assert.Equal(("1/1", "1/2"), (T("WinPanel/p_BreakPointsConver"), T("WinPanel/c_BreakPointsConver")));
+
+			// Two players: on player two's serve, its own points give player one no break point; player one's advantage does.
+			g = new Game();
+			g.Do("wait 5", "click Canvas/MainUI/ButtonTwoPeople", "wait 1", "click Canvas/ChoosePlayer/ButtonContinue", "wait 4");
+			s = SceneController.Instance;
+			Game('P');
+			Assert.Equal(C, s.servePlayer);
+			Points("222");
+			Assert.Equal(0, MenuController.Instance.playerBreakPoint);
+			Points("PPPP");
+			Assert.Equal(1, MenuController.Instance.playerBreakPoint);
 		}
 	}
 }
