@@ -301,7 +301,14 @@ public class AudioManager : BaseSingleton<AudioManager>
     {
         _bgMusicIsOn = !_bgMusicIsOn;
         PlayerPrefs.SetInt(keyBgMusic, _bgMusicIsOn ? 1 : 0);
-        if (_bgMusicIsOn) PlayBgMusic(); else GetBgAudioCom().Pause();
+        if (_bgMusicIsOn)
+        {
+            PlayBgMusic();
+        }
+        else
+        {
+            GetBgAudioCom().Pause();
+        }
     }
     /// <summary>
     /// 音效是否开启
