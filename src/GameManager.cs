@@ -584,13 +584,12 @@ public class GameManager : MonoBehaviour
         return PlayerPrefs.GetInt(keyPromitionField, 0);
     }
     /// <summary>
-    /// Overwrites the whole progress sum, so the caller must pass the new total rather than one
-    /// field's weight.
+    /// Adds one field's weight to the progress sum.
     /// </summary>
     public void SetPromotionField(int field)
     {
         int progress = PlayerPrefs.GetInt(keyPromitionField, 0);
-        PlayerPrefs.SetInt(keyPromitionField, field);
+        PlayerPrefs.SetInt(keyPromitionField, progress + field);
         print("加入晋级赛： " + progress + field);
     }
 
@@ -601,14 +600,14 @@ public class GameManager : MonoBehaviour
     private void ResetPromotionField(FieldMode mode)
     {
         // Each weight combination gives a distinct total; all three fields give 12. Resetting Clay
-        // from 12 leaves 8. A total below the field's weight is left unchanged and only logged.
+        // from 12 leaves 8. A total that does not hold the field is left unchanged and only logged.
         int progress = PlayerPrefs.GetInt(keyPromitionField, 0);
 
         switch (mode)
         {
             case FieldMode.Hard:
                 {
-                    if (progress >= 3)
+                    if (progress == 3 || progress == 7 || progress == 8 || progress == 12)
                     {
                         progress -= 3;
                         PlayerPrefs.SetInt(keyPromitionField, progress);
@@ -621,7 +620,7 @@ public class GameManager : MonoBehaviour
                 break;
             case FieldMode.Clay:
                 {
-                    if (progress >= 4)
+                    if (progress == 4 || progress == 7 || progress == 9 || progress == 12)
                     {
                         progress -= 4;
                         PlayerPrefs.SetInt(keyPromitionField, progress);
@@ -634,7 +633,7 @@ public class GameManager : MonoBehaviour
                 break;
             case FieldMode.Grass:
                 {
-                    if (progress >= 5)
+                    if (progress == 5 || progress == 8 || progress == 9 || progress == 12)
                     {
                         progress -= 5;
                         PlayerPrefs.SetInt(keyPromitionField, progress);

@@ -71,15 +71,20 @@ namespace TennisTests
 			Assert.Equal(12 - weight, Game.Pref("proField"));
 			Assert.Equal(-1, gm.GetPromotionWinner("R", 362880));
 			Assert.Equal(-1, gm.PromotionLevel);
-			// A total below the weight is left as it is.
-			gm.SetPromotionField(weight - 1);
+			// A total that does not hold the court, here the other two, is left as it is.
 			gm.ResetPromotion(field);
-			Assert.Equal(weight - 1, gm.GetPromotionField());
-			// Every court's level is cleared, not the selected court's.
+			Assert.Equal(12 - weight, gm.GetPromotionField());
+			// Every court's level is cleared, not the selected court's, and only paid courts are taken out.
 			gm.PromotionLevel = 2;
 			gm.SelectedField = field == FieldMode.Hard ? FieldMode.Clay : FieldMode.Hard;
 			gm.ResetAllPromotion();
 			Assert.Equal(-1, Game.Pref(field + "proLevel"));
+			foreach (int paid in new[] { 3, 4, 5, 7, 8, 9, 12 })
+			{
+				PlayerPrefs.SetInt("proField", paid);
+				gm.ResetAllPromotion();
+				Assert.Equal(0, gm.GetPromotionField());
+			}
 		}
 
 		[Theory]

@@ -169,11 +169,16 @@ namespace TennisTests
 			string menu = Run(g, "GameUI/ButtonPause", "PausePanel/ButtonSaveQuit", "wait 2", "show");
 			Assert.Equal("97500", Name(menu, Money));	// 250000 - 150000 fee - 2500
 			Assert.Equal(1, Game.Pref("HardalreadySave"));
+			// A second court paid in the same visit adds its weight: Hard stays paid.
+			Run(g, "send Advertisement UpdateReward 300000", Back, W, "ModelSelect/ButtonClay", W, Go, W, "CoinToss/ButtonToss", "wait 6");
+			Assert.Equal(7, Game.Pref("proField"));
+			Run(g, "GameUI/ButtonPause", "PausePanel/ButtonSaveQuit", "wait 2");
 
 			// A new run resumes it: the same score and server (in the HUD), serving from the saved side.
 			Assert.Equal((0, 1), (Game.Pref("HardplayerSaveServer"), Game.Pref("HardServerIsRight")));	// the player, from the left
 			g = Restart(g);
 			string resumed = Run(g, Slam, W, Hard, W, Go, "wait 2", "show");
+			Assert.DoesNotContain("ShowRewardedVideo", resumed);	// 95000 is below Hard's fee, but it is paid
 			Assert.Contains("scene MiddleScene\n", resumed);
 			Assert.Equal(Under(played, F), Under(resumed, F));
 			Assert.Equal(0, Game.Pref("HardalreadySave"));
@@ -181,6 +186,7 @@ namespace TennisTests
 
 			// Saved again, then the tour is ended: the next entry is a new tour, with the coin toss and its fee.
 			Run(g, "GameUI/ButtonPause", "PausePanel/ButtonSaveQuit", "wait 2", Back, W, Back, W, "send Advertisement UpdateReward 200000");
+			Assert.Equal(0, Game.Pref("proField"));
 			string entered = Run(g, Slam, W, Hard, W, Go, W, "show");
 			Assert.Contains("scene MainMenuScene\n", entered);
 			Assert.NotNull(At(entered, "CoinToss/ButtonToss"));
