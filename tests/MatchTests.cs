@@ -300,6 +300,12 @@ namespace TennisTests
 				g.Do("click Canvas/GameUI/ButtonCameraRotate");
 				Assert.Equal(next, cameras.state);
 			}
+			// Player one takes the game; player two serves next and, the serve in, is back at the far centre within a second.
+			for (int i = 0; i < 3; i++) SceneController.Instance.HitScore(PlayerTag.People);
+			g.Do("wait 3.5", "click Canvas/WinPanel/buttonContinue", "wait 1", "touch 300 200 300 500", "wait 0.5", "touch 300 200 300 500");
+			StepUntil(() => ball.curVelocity.z < 0, 1);
+			g.Do("wait 1.2");
+			Assert.Equal(new Vector3(0, 0, 12), GameObject.FindGameObjectWithTag("Player2").transform.position);
 			g.Do("key Escape", "click Canvas/PausePanel/ButtonQuit", "wait 1");
 			Assert.Equal("MainMenuScene", Engine.CurrentSceneName);
 			Assert.Equal(-1, Game.Pref("HardproLevel"));
