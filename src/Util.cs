@@ -96,7 +96,7 @@ public class Util
         // -2.5 = (0-Y)/t*t
         if (currentPosition.y > height)
         {
-            currentSpeedY = (currentPosition.y - height - (-2.5f * time * time)) / time;
+            currentSpeedY = (height - currentPosition.y - (-2.5f * time * time)) / time;
         }
         else
         {

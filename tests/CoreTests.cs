@@ -104,6 +104,14 @@ namespace TennisTests
 			Assert.Equal(t, Util.TimeToHeight(5f, 2f, height), 3);
 		}
 
+		[Theory]
+		[InlineData(2f, 1.6f)]	// above the net: falls 0.9 m over the second
+		[InlineData(0.5f, 3.1f)]	// below it: rises 0.6 m
+		public void MinSpeedToHitNetReachesTheNetHeight(float y, float vy)
+		{
+			Assert.Equal(vy, Util.CalcMinSpeedToHitNet(new Vector3(0, y, -10f), 10f), 3);
+		}
+
 		[Fact]
 		public void FirstLoadGameSeedsWhatInitGameDataReads()
 		{
