@@ -109,6 +109,13 @@ public class EquipPanelControl : MonoBehaviour {
 			else {
 				manHat.SetActive (true);
 				materialHat.mainTexture = textureHat[hat];
+				// Hair is hidden under a hat too, as HatSelect does.
+				if (manHair1) {
+					manHair1.SetActive (false);
+				}
+				if (manHair2) {
+					manHair2.SetActive (false);
+				}
 			}
 			if (headBand == -1) {
 				manHeadBand.SetActive (false);
@@ -328,10 +335,13 @@ public class EquipPanelControl : MonoBehaviour {
 		}
 		if (_gameManager.CurrentPlayerIsMan) {
 			materialHeadBand.mainTexture = textureHeadBand[index];
-			// A headband hides the hat and hair; unlike OnEnable these hair objects are used with
-			// no null check.
-			manHair1.SetActive (false);
-			manHair2.SetActive (false);
+			// A headband hides the hat and hair; as in OnEnable, a model may have no hair objects.
+			if (manHair1) {
+				manHair1.SetActive (false);
+			}
+			if (manHair2) {
+				manHair2.SetActive (false);
+			}
 			manHat.SetActive (false);
 			manHeadBand.SetActive(true);
 		}
@@ -354,8 +364,12 @@ public class EquipPanelControl : MonoBehaviour {
 			materialHat.mainTexture = textureHat[index];
 			// A hat hides the headband and hair, so only one head item shows at a time.
 			manHat.SetActive (true);
-			manHair1.SetActive (false);
-			manHair2.SetActive (false);
+			if (manHair1) {
+				manHair1.SetActive (false);
+			}
+			if (manHair2) {
+				manHair2.SetActive (false);
+			}
 			manHeadBand.SetActive (false);
 		}
 		else {

@@ -216,10 +216,19 @@ namespace TennisTests
 			Assert.Equal("texture=WomanShirt1", At(s, "Equip/WomanModel/Shirt"));
 			Assert.Equal("", PlayerPrefs.GetString("keyN"));
 
-			s = Run(Restart(g), "ButtonEquipment", W, "Equip/TabHat", "show");
+			s = Run(g = Restart(g), "ButtonEquipment", W, "Equip/TabHat", "show");
 			Assert.Equal("on", At(s, H + "Hat2"));
 			Assert.Null(At(s, H + "Hat2/Price"));
 			Assert.Equal("texture=Hat2", At(s, "Equip/WomanModel/Hat"));
+
+			// A man's model without hair objects still previews a headband, then a hat in its place.
+			Run(g, Back, W, Slam, W, "ChoosePlayer/ToggleMan", Pick, W, Back, W, "ButtonEquipment", W);
+			var panel = GameObject.Find("Canvas/Equip").GetComponent<EquipPanelControl>();
+			panel.manHair1 = panel.manHair2 = null;
+			s = Run(g, "Equip/TabHeadBand", "Equip/ListHeadBand/toudai3", "show");
+			Assert.Equal("texture=toudai3", At(s, "Equip/ManModel/HeadBand"));
+			s = Run(g, "Equip/TabHat", "Equip/ListHat/Hat3", "show");
+			Shows(s, "Equip/ManModel/Hat", "Equip/ManModel/HeadBand");
 		}
 
 		[Fact]
