@@ -46,9 +46,14 @@ public class VSPanelControl : MonoBehaviour
 
     public IEnumerator InitPanel()
     {
-        // The delay grows with the floor (0.02 s at floor 0, 0.04 s at floor 1). Child panels
+        // The delay grows with the floor (0.02 s at floor 0, 0.04 s at floor 1), and one more frame
+        // per floor follows, since a slow frame can end several floors' delays at once. Child panels
         // therefore settle their winners before a parent reads them.
         yield return new WaitForSeconds(currentFloor * 0.02f  +0.02f);
+        for (int i = 0; i < currentFloor; i++)
+        {
+            yield return null;
+        }
         // Floors the tournament has not reached yet show a question mark instead of players.
         if (currentFloor <= _gameManager.PromotionLevel)
         {
