@@ -566,7 +566,8 @@ public class PlayerController : MonoBehaviour
 			}
 		}
 
-		if (Input.GetKeyDown(KeyCode.T))
+		// There is no computer to turn in TwoPlayer.
+		if (Input.GetKeyDown(KeyCode.T) && _computerController != null)
 		{
 			Debug.LogWarning("Test");
 			_computerController.transform.LookAt(_computerController.transform.position - Vector3.forward);
