@@ -499,8 +499,8 @@ public class SceneController : MonoBehaviour
     }
 
     /// <summary>
-    /// This resets the match to 0-0 with the player serving from the right. It uses
-    /// _ComputerController, which is set only in Promotion and QuickGame.
+    /// This resets the match to 0-0 with the player serving from the right. The opponent's fastest
+    /// serve is cleared on _ComputerController, or on player two in TwoPlayer, which has none.
     /// </summary>
     public void RematchGame()
     {
@@ -514,7 +514,14 @@ public class SceneController : MonoBehaviour
         computerScorePoint = 0;
 
         _PlayerController.maxServeSpeed = 0;
-        _ComputerController.maxServeSpeed = 0;
+        if (_ComputerController != null)
+        {
+            _ComputerController.maxServeSpeed = 0;
+        }
+        else
+        {
+            _player2Controller.maxServeSpeed = 0;
+        }
         /*-------球局开始-------*/
         currentPlayState = PlayState.RoundPlaying;   //球局开始
 
