@@ -147,9 +147,12 @@ public class TutorialManager : MonoBehaviour
             Time.timeScale = 1f;
             _sceneController.InitlizePlayer();
             tutorialUI.SetActive(false);
-            // _computerController is assigned only in Promotion and QuickGame; it is null in
-            // TwoPlayer mode.
-            _computerController.InitlizeGame(true);
+            // _computerController is assigned only in Promotion and QuickGame; TwoPlayer has no
+            // computer to set up.
+            if (_computerController != null)
+            {
+                _computerController.InitlizeGame(true);
+            }
             _playerController.InitlizeGame(true);
 
             _sceneController.SetDelayState();
