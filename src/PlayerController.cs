@@ -1033,10 +1033,10 @@ public class PlayerController : MonoBehaviour
 				switch (currentPlayerTag)
 				{
 					case PlayerTag.People:
-						_Transform.LookAt(Vector3.forward);
+						_Transform.LookAt(_Transform.position + Vector3.forward);
 						break;
 					case PlayerTag.People2:
-						_Transform.LookAt(_Transform.forward - Vector3.forward);
+						_Transform.LookAt(_Transform.position - Vector3.forward);
 						break;
 					default:
 						break;
