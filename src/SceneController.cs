@@ -376,6 +376,7 @@ public class SceneController : MonoBehaviour
 
                             BackToMainMenu();
                             MainMenuController.Instance.ShowSpecialUI(MainMenuUI.PromotionUI);
+                            return false;
                         }
                         else
                         {
