@@ -401,8 +401,9 @@ public class AudioManager : BaseSingleton<AudioManager>
             }
             curAudio.clip = audioMainMenuBG;
             curAudio.loop = true;
-            // Keeps a track that is already playing from restarting when the volume slider moves.
-            if (!curAudio.isPlaying)
+            // Keeps a track that is already playing from restarting when the volume slider moves,
+            // and starts none while the music switch is off.
+            if (!curAudio.isPlaying && BgMusicIsOn)
             {
                 curAudio.Play();
             }
@@ -547,11 +548,11 @@ public class AudioManager : BaseSingleton<AudioManager>
                     {
                         // Clips are chained by their lengths. Example: if clip1 lasts 0.6 s and
                         // clip2 lasts 0.8 s, clip2 starts at 0.6 s and clip3 at 1.4 s.
-                        StartCoroutine(PlayAudioWithDelay(audioSourceReferee, refereeClip2, refereeClip1.length, 1));
+                        StartCoroutine(PlayAudioWithDelay(audioSourceReferee, refereeClip2, refereeClip1.length, volumeScale));
                         refereeClip3 = SelectAudioClip(r3);
                         if (refereeClip3 != null)
                         {
-                            StartCoroutine(PlayAudioWithDelay(audioSourceReferee, refereeClip3, refereeClip1.length + refereeClip2.length, 1));
+                            StartCoroutine(PlayAudioWithDelay(audioSourceReferee, refereeClip3, refereeClip1.length + refereeClip2.length, volumeScale));
                         }
                     }
                 });
@@ -563,12 +564,12 @@ public class AudioManager : BaseSingleton<AudioManager>
                 refereeClip2 = SelectAudioClip(r2);
                 if (refereeClip2 != null)
                 {
-                    StartCoroutine(PlayAudioWithDelay(audioSourceReferee, refereeClip2, refereeClip1.length, 1));
+                    StartCoroutine(PlayAudioWithDelay(audioSourceReferee, refereeClip2, refereeClip1.length, volumeScale));
                     // Clip 3 is played only if clip 2 exists.
                     refereeClip3 = SelectAudioClip(r3);
                     if (refereeClip3 != null)
                     {
-                        StartCoroutine(PlayAudioWithDelay(audioSourceReferee, refereeClip3, refereeClip1.length + refereeClip2.length, 1));
+                        StartCoroutine(PlayAudioWithDelay(audioSourceReferee, refereeClip3, refereeClip1.length + refereeClip2.length, volumeScale));
                     }
                 }
             }
