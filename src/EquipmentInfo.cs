@@ -37,11 +37,15 @@ public class EquipmentInfo : MonoBehaviour {
 	public string powerString = "+POWER ";
 	public string speedString = "+SPEED ";
 	string currentEquipName;				//当前装备的名字
+	Vector2 equipSize;						// the icon's size and scale as the scene sets them
+	Vector3 equipScale;
 
 	void Awake()
 	{
 		priceText.fontSize = 20;
 		_GameManager = GameManager.Instance;
+		equipSize = imageEquip.rectTransform.sizeDelta;
+		equipScale = imageEquip.transform.localScale;
 		buttonBuy.SetButtonClick(BuyEquip);
 	}
 
@@ -52,6 +56,9 @@ public class EquipmentInfo : MonoBehaviour {
 		if (needDistinction) {
 			if (GameManager.Instance.CurrentPlayerIsMan) {
 				imageEquip.sprite = spriteEquip;
+				// Undoes the female sprite's size and scale from an earlier showing.
+				imageEquip.rectTransform.sizeDelta = equipSize;
+				imageEquip.transform.localScale = equipScale;
 				alreadyBuy = _GameManager.EquipAlreadyBuy(spriteEquip.name);
 				currentEquipName = spriteEquip.name;
 				if (_GameManager.JudgeEquipProp (spriteEquip.name)) {

@@ -48,6 +48,7 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color = Color.white;
+        public RectTransform rectTransform => transform as RectTransform;
         float fadeFrom, fadeTo, fadeTime, fadeLength = -1f;
         bool fadeUnscaled;
 
