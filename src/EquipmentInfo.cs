@@ -37,8 +37,8 @@ public class EquipmentInfo : MonoBehaviour {
 	public string powerString = "+POWER ";
 	public string speedString = "+SPEED ";
 	string currentEquipName;				//当前装备的名字
-	Vector2 equipSize;						// the icon's size and scale as the scene sets them
-	Vector3 equipScale;
+	Vector2 equipSize;						//装备图片在场景中的尺寸
+	Vector3 equipScale;						//装备图片在场景中的缩放
 
 	void Awake()
 	{

@@ -803,7 +803,7 @@ public class PlayerController : MonoBehaviour
 	{
 		_Transform.DOKill();
 
-		// The return to the own centre runs at 3 m/s, slower than the rally run speed.
+		// The return to the centre runs at 3 m/s, slower than the rally run speed.
 		float runTime = Vector3.Distance(currentPlayerTag == PlayerTag.People2 ? middlePosition2 : middlePosition, _Transform.position) / 3;
 
 		if (serveHitBack)
