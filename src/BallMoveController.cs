@@ -163,8 +163,8 @@ public class BallMoveController : MonoBehaviour {
         distance = curVelocity * deltaTime;    
         // Displacement is v·dt + ½·g·dt² with g = -5 on y only. At dt 0.02, y drops an extra 0.001
         // per step.
-        distance.y = curVelocity.y * deltaTime + -5f * deltaTime * deltaTime / 2;
-        curVelocity.y += -5f * deltaTime;
+        distance.y = curVelocity.y * deltaTime + Util.gravity * deltaTime * deltaTime / 2;
+        curVelocity.y += Util.gravity * deltaTime;
 		_Transform.position += distance;
 
 		//落地
@@ -177,7 +177,7 @@ public class BallMoveController : MonoBehaviour {
 				&& ((_ComputerController == null? false:_ComputerController.CatchBall) || (_player2Controller == null ? false :_player2Controller.CatchBall)))
 			{
 				curVelocity.y = - curVelocity.y;
-				curVelocity.z *= 0.3f;
+				curVelocity.z *= Util.speedZScaleFactor;
 			}
 			else
 			{

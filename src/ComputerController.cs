@@ -356,7 +356,7 @@ public class ComputerController : MonoBehaviour
             // Aims past the bounce point: the remaining time to reach height 1.4 after the bounce
             // adds the full x travel but only 30% of the z travel, so the opponent stops short of
             // the deepest point of the bounce.
-            finalTarget = startPosition + ballVelocity * timeToFloor + new Vector3(ballVelocity.x * tempTime, 0, ballVelocity.z * tempTime * 0.3f);
+            finalTarget = startPosition + ballVelocity * timeToFloor + new Vector3(ballVelocity.x * tempTime, 0, ballVelocity.z * tempTime * Util.speedZScaleFactor);
             finalTarget.y = 0;
             // The extra time is added so moveDelay below is measured against the intercept moment,
             // not the first bounce.
@@ -557,8 +557,8 @@ public class ComputerController : MonoBehaviour
             // The return is aimed within x in [-4, 4] on the far side. fieldScaleFactor widens
             // that range on easy levels and narrows it on hard ones, so at -0.5 (the tutorial) the
             // range shrinks by 0.5 on each side.
-            float maxSpeedX = (4f - tennisBall.position.x) / timeToFloor;
-            float minSpeedX = (-4f - tennisBall.position.x) / timeToFloor;
+            float maxSpeedX = (Util.borderMaxX - tennisBall.position.x) / timeToFloor;
+            float minSpeedX = (Util.borderMinX - tennisBall.position.x) / timeToFloor;
             ballVelocity.x = Random.Range(minSpeedX - fieldScaleFactor, maxSpeedX + fieldScaleFactor);
             ballVelocity.z = (standardPoint.z - tennisBall.position.z) / timeToFloor;
             // The depth is randomised around standardPoint: up to 4 faster (deeper) or 2 slower

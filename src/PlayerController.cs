@@ -907,7 +907,7 @@ public class PlayerController : MonoBehaviour
 			float upCalcTime = Util.TimeToHeight(ballVelocity.y, timeToFloor, 1.4f);
 			// Time to bounce back up to 1.4 m is added to the first flight. The z movement after
 			// the bounce is damped to 30% of the incoming z speed, while x keeps its full speed.
-			finalTarget = startPosition + ballVelocity * timeToFloor + new Vector3(ballVelocity.x * upCalcTime, 0, ballVelocity.z * upCalcTime * 0.3f);
+			finalTarget = startPosition + ballVelocity * timeToFloor + new Vector3(ballVelocity.x * upCalcTime, 0, ballVelocity.z * upCalcTime * Util.speedZScaleFactor);
 			finalTarget.y = 0f;
 			timeToFloor = timeToFloor + upCalcTime;
 		}
@@ -1165,8 +1165,8 @@ public class PlayerController : MonoBehaviour
 		_timeToFloor = Util.TimeToFloor(tennisBall.position.y, _tempCurVelocity.y);
 		// A return may land anywhere across x from -4 to 4. The standard target is standardPoint
 		// (z=7) for player 1 and standardPoint2 (z=-7) for player 2.
-		float maxSpeedX = (4f - tennisBall.position.x) / _timeToFloor;
-		float minSpeedX = (-4f - tennisBall.position.x) / _timeToFloor;
+		float maxSpeedX = (Util.borderMaxX - tennisBall.position.x) / _timeToFloor;
+		float minSpeedX = (Util.borderMinX - tennisBall.position.x) / _timeToFloor;
 
 		float standardSpeedX = 0f;
 		float standardSpeedZ = 0f;
