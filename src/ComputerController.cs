@@ -253,7 +253,7 @@ public class ComputerController : MonoBehaviour
             ballMoveController = tennisBall.GetComponent<BallMoveController>();
         }
         ballMoveController.ResetAll();
-        ResetAllToggle();
+        ResetAllTriggers();
         if (_sceneController.servePlayer == currentPlayerTag)
         {
             currentState = PlayerState.Bounce;
@@ -491,10 +491,9 @@ public class ComputerController : MonoBehaviour
             }
 
             ballVelocity.y = 0;
-            float speedLength = Mathf.Sqrt(ballVelocity.x * ballVelocity.x + ballVelocity.z * ballVelocity.z);
-            // This overwrites the planar length from the line above. The displayed figure is the
-            // full velocity magnitude with y zeroed, scaled by 4.8 to give km/h.
-            speedLength = ballVelocity.magnitude * 4.8f;
+            // The displayed figure is the full velocity magnitude with y zeroed, scaled by 4.8 to
+            // give km/h.
+            float speedLength = ballVelocity.magnitude * 4.8f;
             textSpeed.text = speedLength.ToString("f1") + "km/h";
             float tempPosition = speedPanel.localPosition.y;
             // The panel slides 20 units in one direction, then returns by the same amount after
@@ -564,8 +563,8 @@ public class ComputerController : MonoBehaviour
             // The depth is randomised around standardPoint: up to 4 faster (deeper) or 2 slower
             // (shorter).
             ballVelocity.z = Random.Range(ballVelocity.z - 4f, ballVelocity.z + 2f);
-            bool flag = ballMoveController.CalcTargetPosition(timeToFloor, ballVelocity, false, currentPlayerTag, SceneController.Instance.isRightServer);
-            _PlayerController.StartMoveToTarget(tennisBall.position, ballVelocity, timeToFloor, flag);
+            bool ballIsNotOut = ballMoveController.CalcTargetPosition(timeToFloor, ballVelocity, false, currentPlayerTag, SceneController.Instance.isRightServer);
+            _PlayerController.StartMoveToTarget(tennisBall.position, ballVelocity, timeToFloor, ballIsNotOut);
             if (_sceneController.CurrentGameState == GameState.GameTutorial)
             {
                 StartCoroutine(ShowTips());
@@ -658,7 +657,7 @@ public class ComputerController : MonoBehaviour
     //等待发球
     public void ResetServer(bool isRight)
     {
-        stopComputerAT();
+        StopAndWait();
         serverIsRight = isRight;
         if (serverIsRight)
         {
@@ -671,7 +670,7 @@ public class ComputerController : MonoBehaviour
             tennisBall.position = tennisBallLeftPosition;
         }
         _Transform.LookAt(_Transform.position - Vector3.forward);
-        ResetAllToggle();
+        ResetAllTriggers();
         currentAnimator.SetTrigger("bounce");
         virtualBall.SetActive(true);
         StartServeBall();
@@ -699,7 +698,7 @@ public class ComputerController : MonoBehaviour
     public void ResetWaitPosition(bool isRight)
     {
         virtualBall.SetActive(false);
-        stopComputerAT();
+        StopAndWait();
         if (isRight)
         {
             _Transform.position = new Vector3(-1.7f, 0, 11.82f);
@@ -712,7 +711,7 @@ public class ComputerController : MonoBehaviour
         ResetParameter();
         _PlayerController.ResetParameter();
     }
-    public void stopComputerAT()
+    public void StopAndWait()
     {
         _Transform.DOKill();
         currentAnimator.SetTrigger("wait");
@@ -731,9 +730,9 @@ public class ComputerController : MonoBehaviour
      */
     public void ResetWaitServer()
     {
-        stopComputerAT();
+        StopAndWait();
         _Transform.LookAt(_Transform.position - Vector3.forward);
-        ResetAllToggle();
+        ResetAllTriggers();
         currentAnimator.SetTrigger("serverwait");
         ResetParameter();
         _PlayerController.ResetParameter();
@@ -748,7 +747,7 @@ public class ComputerController : MonoBehaviour
     public void OtherHitNet()
     {
         otherHitNet = true;
-        stopComputerAT();
+        StopAndWait();
         currentAnimator.SetTrigger("wait");
         _Transform.LookAt(ballMoveController.transform);
     }
@@ -756,7 +755,7 @@ public class ComputerController : MonoBehaviour
     /// Clears triggers that are still pending, so that a stale trigger from the previous point
     /// cannot fire an unwanted transition.
     /// </summary>
-    void ResetAllToggle()
+    void ResetAllTriggers()
     {
         currentAnimator.ResetTrigger("bounce");
         currentAnimator.ResetTrigger("serve");

@@ -328,7 +328,7 @@ public class PlayerController : MonoBehaviour
 			currentState = PlayerState.Bounce;
 		}
 
-		ResetAllToggle();
+		ResetAllTriggers();
 		switch (currentState)
         {
 			case PlayerState.Bounce:
@@ -715,13 +715,13 @@ public class PlayerController : MonoBehaviour
             {
                 // A swipe angle under 90 degrees from screen-right pulls x toward maxSpeedX. At 0
                 // degrees it is exactly maxSpeedX, and at 90 degrees it stays at standardSpeedX.
-                _tempCurVelocity.x = standardSpeedX + (maxSpeedX - standardSpeedX) * Mathf.Cos(touchDeltaDegree * Mathf.Deg2Rad * 1);
+                _tempCurVelocity.x = standardSpeedX + (maxSpeedX - standardSpeedX) * Mathf.Cos(touchDeltaDegree * Mathf.Deg2Rad);
             }
             else
             {
                 // Above 90 degrees the cosine is negative, so x moves toward minSpeedX. At 180
                 // degrees it reaches exactly minSpeedX.
-                _tempCurVelocity.x = standardSpeedX + (standardSpeedX - minSpeedX) * Mathf.Cos(touchDeltaDegree * Mathf.Deg2Rad * 1);
+                _tempCurVelocity.x = standardSpeedX + (standardSpeedX - minSpeedX) * Mathf.Cos(touchDeltaDegree * Mathf.Deg2Rad);
             }
 
             _tempCurVelocity.z = standardSpeedZ;
@@ -751,10 +751,9 @@ public class PlayerController : MonoBehaviour
 
             _tempCurVelocity.y = 0;
 
-            float speed = Mathf.Sqrt(_tempCurVelocity.x * _tempCurVelocity.x + _tempCurVelocity.z * _tempCurVelocity.z);
             // The displayed speed is the horizontal velocity magnitude scaled by 4.8, because y
-            // was zeroed just above. This overwrites the Sqrt result on the line before.
-            speed = _tempCurVelocity.magnitude * 4.8f;
+            // was zeroed just above.
+            float speed = _tempCurVelocity.magnitude * 4.8f;
 			textSpeed.text = speed.ToString("f1") + "km/h";
 
 			float tempPosition = speedPanel.localPosition.y;
@@ -1189,8 +1188,7 @@ public class PlayerController : MonoBehaviour
 				break;
         }
 
-        float touchDeltaDegree = 0f;
-        touchDeltaDegree = Vector3.Angle(Vector3.right, touchDirection);
+        float touchDeltaDegree = Vector3.Angle(Vector3.right, touchDirection);
 		if(_sceneController.CurrentGameState == GameState.GameTutorial)
         {
 			touchDeltaDegree = Mathf.Clamp(touchDeltaDegree, 20f, 140f);
@@ -1200,11 +1198,11 @@ public class PlayerController : MonoBehaviour
 		{
 			// This uses the same cosine mapping as the serve. The tutorial clamp to 20–140 degrees
 			// keeps the shot off the exact sideline extremes.
-			_tempCurVelocity.x = standardSpeedX + (maxSpeedX - standardSpeedX) * Mathf.Cos(touchDeltaDegree * Mathf.Deg2Rad * 1);
+			_tempCurVelocity.x = standardSpeedX + (maxSpeedX - standardSpeedX) * Mathf.Cos(touchDeltaDegree * Mathf.Deg2Rad);
 		}
 		else
 		{
-			_tempCurVelocity.x = standardSpeedX + (standardSpeedX - minSpeedX) * Mathf.Cos(touchDeltaDegree * Mathf.Deg2Rad * 1);
+			_tempCurVelocity.x = standardSpeedX + (standardSpeedX - minSpeedX) * Mathf.Cos(touchDeltaDegree * Mathf.Deg2Rad);
 		}
 
 		_tempCurVelocity.z = standardSpeedZ;
@@ -1241,8 +1239,8 @@ public class PlayerController : MonoBehaviour
 					{
 						isCloseNet = true;
 						// 离球网近 机器人回位点
-						float runTime1 = (_Transform.position - middlePositionCloseNet).magnitude / playerSpeed;
-						_Transform.DOLocalMove(middlePositionCloseNet, runTime1).OnStart(() =>
+						float runTime = (_Transform.position - middlePositionCloseNet).magnitude / playerSpeed;
+						_Transform.DOLocalMove(middlePositionCloseNet, runTime).OnStart(() =>
 						{
 							currentAnimator.SetTrigger("run");
 							_Transform.LookAt(middlePositionCloseNet);
@@ -1255,8 +1253,8 @@ public class PlayerController : MonoBehaviour
 					else
 					{
 						// 回位状态 可能会跑回来导致动画出错需要Kill 
-						float runTime2 = (_Transform.position - middlePosition).magnitude / playerSpeed;
-						_Transform.DOLocalMove(middlePosition, runTime2).OnStart(() =>
+						float runTime = (_Transform.position - middlePosition).magnitude / playerSpeed;
+						_Transform.DOLocalMove(middlePosition, runTime).OnStart(() =>
 						{
 							currentAnimator.SetTrigger("run");
 							_Transform.LookAt(middlePosition);
@@ -1275,8 +1273,8 @@ public class PlayerController : MonoBehaviour
 					{
 						isCloseNet = true;
 						// 离球网近 机器人回位点
-						float runTime1 = (_Transform.position - middlePositionCloseNet2).magnitude / playerSpeed;
-						_Transform.DOLocalMove(middlePositionCloseNet2, runTime1).OnStart(() =>
+						float runTime = (_Transform.position - middlePositionCloseNet2).magnitude / playerSpeed;
+						_Transform.DOLocalMove(middlePositionCloseNet2, runTime).OnStart(() =>
 						{
 							currentAnimator.SetTrigger("run");
 							_Transform.LookAt(middlePositionCloseNet2);
@@ -1289,8 +1287,8 @@ public class PlayerController : MonoBehaviour
 					else
 					{
 						// 回位状态 可能会跑回来导致动画出错需要Kill 
-						float runTime2 = (_Transform.position - middlePosition2).magnitude / playerSpeed;
-						_Transform.DOLocalMove(middlePosition2, runTime2).OnStart(() =>
+						float runTime = (_Transform.position - middlePosition2).magnitude / playerSpeed;
+						_Transform.DOLocalMove(middlePosition2, runTime).OnStart(() =>
 						{
 							currentAnimator.SetTrigger("run");
 							_Transform.LookAt(middlePosition2);
@@ -1323,7 +1321,7 @@ public class PlayerController : MonoBehaviour
 
 		// Tweens are stopped before teleporting so a running DOLocalMove does not drag the player
 		// back.
-		stopPlayerTA();
+		StopAndWait();
 		switch (currentPlayerTag)
 		{
 			case PlayerTag.People2:
@@ -1355,7 +1353,7 @@ public class PlayerController : MonoBehaviour
 			default:
 				break;
 		}
-		ResetAllToggle();
+		ResetAllTriggers();
 		// 休息状态
 		currentAnimator.SetTrigger("bounce");
 		currentState = PlayerState.Bounce;
@@ -1366,7 +1364,7 @@ public class PlayerController : MonoBehaviour
 		isCloseNet = false;
 		virtualBall.SetActive(false);
 
-		stopPlayerTA();
+		StopAndWait();
 		switch (currentPlayerTag)
 		{
 			case PlayerTag.People:
@@ -1437,10 +1435,10 @@ public class PlayerController : MonoBehaviour
         }
 
 		// Random.Range with ints excludes the upper bound, so this picks win1, win2 or win3.
-		int random = UnityEngine.Random.Range(1, 4);
+		int random = Random.Range(1, 4);
 		currentAnimator.SetTrigger("win" + random);
     }
-    public void stopPlayerTA()
+    public void StopAndWait()
     {
 		_Transform.DOKill();
 		currentAnimator.SetTrigger("wait");
@@ -1451,7 +1449,7 @@ public class PlayerController : MonoBehaviour
 		virtualBall.SetActive(false);
 		isCloseNet = false;
 
-		stopPlayerTA();
+		StopAndWait();
 		currentAnimator.SetTrigger("wait");
 		switch (currentPlayerTag)
 		{
@@ -1464,7 +1462,7 @@ public class PlayerController : MonoBehaviour
 			default:
 				break;
 		}
-		ResetAllToggle();
+		ResetAllTriggers();
 		currentAnimator.SetTrigger("serverwait");
 
 		ResetParameter();
@@ -1495,7 +1493,7 @@ public class PlayerController : MonoBehaviour
 	{
 		otherHitNet = true;
 
-		stopPlayerTA();
+		StopAndWait();
 		currentAnimator.SetTrigger("wait");
 		_Transform.LookAt(ballMoveController.transform);
 	}
@@ -1512,7 +1510,7 @@ public class PlayerController : MonoBehaviour
     /// Triggers left set from an earlier state would fire unwanted transitions after a reset, so
     /// all of them are cleared.
     /// </summary>
-    void ResetAllToggle()
+    void ResetAllTriggers()
     {
 		currentAnimator.ResetTrigger("bounce");
 		currentAnimator.ResetTrigger("serve");
