@@ -648,10 +648,10 @@ public class MainMenuController : MonoBehaviour
     /// </summary>
     void GetMoney(string message)
     {
-        int num = 0;
-        if (int.TryParse(message, out num))
+        int reward = 0;
+        if (int.TryParse(message, out reward))
         {
-            _GameManager.RewardMoney(num);
+            _GameManager.RewardMoney(reward);
         }
         else
         {
@@ -665,8 +665,7 @@ public class MainMenuController : MonoBehaviour
     /// </summary>
     public void UpdateCoinLabel()
     {
-        var str = _GameManager.Money.ToString();
-        textMoney.text = str;
+        textMoney.text = _GameManager.Money.ToString();
     }
 
     #region OnDestroy

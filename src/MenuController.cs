@@ -279,21 +279,21 @@ public class MenuController : MonoBehaviour {
                     break;
             }
 
-            PausePanelControl temp = pausePanel.GetComponent<PausePanelControl>();
+            PausePanelControl pausePanelControl = pausePanel.GetComponent<PausePanelControl>();
             //PlayerScore
-            temp.SetPlayerPar(_sceneController.playerWinGameCount, _sceneController.GetFirstServe(PlayerTag.People), 
+            pausePanelControl.SetPlayerPar(_sceneController.playerWinGameCount, _sceneController.GetFirstServe(PlayerTag.People), 
                 _sceneController.GetAcesCount(PlayerTag.People), _playerController.maxServeSpeed, 
                 _sceneController.playerScorePoint, playerConverPoint);
             //ComputerScore
             switch (_gameManager.CurrentPlayerMode) {
                 case PlayerMode.Promotion:
                 case PlayerMode.QuickGame:
-                    temp.SetComputerPar(_sceneController.computerWinGameCount, _sceneController.GetFirstServe(PlayerTag.Computer), 
+                    pausePanelControl.SetComputerPar(_sceneController.computerWinGameCount, _sceneController.GetFirstServe(PlayerTag.Computer), 
                         _sceneController.GetAcesCount(PlayerTag.Computer), _computerController.maxServeSpeed, 
                         _sceneController.computerScorePoint, computerConverPoint);
                     break;
                 case PlayerMode.TwoPlayer:
-                    temp.SetComputerPar(_sceneController.computerWinGameCount, _sceneController.GetFirstServe(PlayerTag.People2),
+                    pausePanelControl.SetComputerPar(_sceneController.computerWinGameCount, _sceneController.GetFirstServe(PlayerTag.People2),
                        _sceneController.GetAcesCount(PlayerTag.Computer), _player2Controller.maxServeSpeed,
                        _sceneController.computerScorePoint, computerConverPoint);
                     break;

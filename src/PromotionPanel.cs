@@ -31,15 +31,15 @@ public class PromotionPanel : MonoBehaviour
         _gameManager = GameManager.Instance;
         // On displays narrower than about 3:2, for example 4:3 (1.33), the horizontal offsets of
         // the background are zeroed so it fits the width.
-        if ((float)Screen.currentResolution.width / (float)Screen.currentResolution.height < 1.51f)
+        if ((float)Screen.currentResolution.width / Screen.currentResolution.height < 1.51f)
         {
             var tempOffsetMax = bgTransform.offsetMax;
             tempOffsetMax.x = 0;
             bgTransform.offsetMax = tempOffsetMax;
 
-            var ss = bgTransform.offsetMin;
-            ss.x = 0;
-            bgTransform.offsetMin = ss;
+            var tempOffsetMin = bgTransform.offsetMin;
+            tempOffsetMin.x = 0;
+            bgTransform.offsetMin = tempOffsetMin;
         }
 
     }
@@ -72,8 +72,8 @@ public class PromotionPanel : MonoBehaviour
             // player's ID was not among them.
             if (needReplaceNumber)
             {
-                var tempS = Random.Range(0, 16);
-                computerList[tempS] = _gameManager.currentPlayerID;
+                var slot = Random.Range(0, 16);
+                computerList[slot] = _gameManager.currentPlayerID;
             }
 
             // Each first-round panel takes two consecutive entries, so at most 8 panels can be
@@ -170,9 +170,9 @@ public class PromotionPanel : MonoBehaviour
         {
             if (arr.Count > 0)
             {
-                var s = Random.Range(0, arr.Count);
-                tempList.Add(arr[s]);
-                arr.RemoveAt(s);
+                var index = Random.Range(0, arr.Count);
+                tempList.Add(arr[index]);
+                arr.RemoveAt(index);
             }
             else
             {

@@ -167,17 +167,17 @@ public class SceneController : MonoBehaviour
         }
 
 
-        // SI holds the saved server side, where 0 means the right court.
+        // serverSide is the saved serve court, where 0 means the right court.
         if (_gameManager.MainUIState == MainMenuUI.PromotionUI && _gameManager.PromotionIsAlreadyPlay())
         {
-            int SI = 0;
-            _gameManager.GetPromotionData(ref playerWinGameCount, ref playerWinSetCount, ref playerScore, ref pw1, ref pw2, ref pw3, ref pw4, ref pw5, ref computerWinGameCount, ref computerWinSetCount, ref computerScore, ref cw1, ref cw2, ref cw3, ref cw4, ref cw5, ref SI, ref firstFouledCount);
+            int serverSide = 0;
+            _gameManager.GetPromotionData(ref playerWinGameCount, ref playerWinSetCount, ref playerScore, ref pw1, ref pw2, ref pw3, ref pw4, ref pw5, ref computerWinGameCount, ref computerWinSetCount, ref computerScore, ref cw1, ref cw2, ref cw3, ref cw4, ref cw5, ref serverSide, ref firstFouledCount);
 
             // Tie-break state is stored per field under the key "<field>ISTB", with 1 meaning the
             // saved game was in a tie-break.
             _audioManager.PeriodIsTB = PlayerPrefs.GetInt(_gameManager.SelectedField.ToString() + "ISTB", 0) == 1 ? true : false;
 
-            isRightServer = SI == 0 ? true : false;
+            isRightServer = serverSide == 0 ? true : false;
             // InitlizePlayer picked the server before the save was read; StartGame sets both sides up.
             servePlayer = _gameManager.CurrentIsPlayerOneServer ? PlayerTag.People : PlayerTag.Computer;
             _MenuController.SwitchServeImage(servePlayer);
@@ -655,9 +655,9 @@ public class SceneController : MonoBehaviour
                 }
                 else
                 {
-                    float i = (pone_serve_total - pone_serve_fault) * 1.0f / pone_serve_total;
-                    Debug.LogWarning(pone_serve_total + "  " + pone_serve_fault + "    " + i);
-                    if (i == 1)
+                    float rate = (pone_serve_total - pone_serve_fault) * 1.0f / pone_serve_total;
+                    Debug.LogWarning(pone_serve_total + "  " + pone_serve_fault + "    " + rate);
+                    if (rate == 1)
                     {
                         Debug.Log(2);
                         return "100%";
@@ -665,7 +665,7 @@ public class SceneController : MonoBehaviour
                     else
                     {
                         Debug.Log(3);
-                        return (i * 100).ToString("f2") + "%";
+                        return (rate * 100).ToString("f2") + "%";
                     }
                 }
             case PlayerTag.People2:
@@ -675,15 +675,15 @@ public class SceneController : MonoBehaviour
                 }
                 else
                 {
-                    float i = (ptwo_serve_total - ptwo_serve_fault) * 1.0f / ptwo_serve_total;
-                    Debug.LogWarning(ptwo_serve_total + "  " + ptwo_serve_fault + "    " + i);
-                    if (i == 1)
+                    float rate = (ptwo_serve_total - ptwo_serve_fault) * 1.0f / ptwo_serve_total;
+                    Debug.LogWarning(ptwo_serve_total + "  " + ptwo_serve_fault + "    " + rate);
+                    if (rate == 1)
                     {
                         return "100%";
                     }
                     else
                     {
-                        return (i * 100).ToString("f2") + "%";
+                        return (rate * 100).ToString("f2") + "%";
                     }
 
                 }
@@ -695,15 +695,15 @@ public class SceneController : MonoBehaviour
                 }
                 else
                 {
-                    float i = (com_serve_total - com_serve_fault) * 1.0f / com_serve_total;
-                    Debug.LogWarning(com_serve_total + "  " + com_serve_fault + "    " + i);
-                    if (i == 1)
+                    float rate = (com_serve_total - com_serve_fault) * 1.0f / com_serve_total;
+                    Debug.LogWarning(com_serve_total + "  " + com_serve_fault + "    " + rate);
+                    if (rate == 1)
                     {
                         return "100%";
                     }
                     else
                     {
-                        return (i * 100).ToString("f2") + "%";
+                        return (rate * 100).ToString("f2") + "%";
                     }
                 }
 
