@@ -12,7 +12,7 @@ public class AudioManager : BaseSingleton<AudioManager>
     /// <summary>
     /// 音频资源存储目录
     /// </summary>
-    private const string audioDictionary = "Audio/";
+    private const string audioDirectory = "Audio/";
     /// <summary>
     /// 音效开关key
     /// </summary>
@@ -172,11 +172,11 @@ public class AudioManager : BaseSingleton<AudioManager>
     /// <summary>
     /// 裁判语音
     /// </summary>
-    private UnityEngine.AudioClip refereeClip1, refereeClip2, refereeClip3;
+    private AudioClip refereeClip1, refereeClip2, refereeClip3;
     /// <summary>
     /// 看台语音
     /// </summary>
-    private UnityEngine.AudioClip audienceClip;
+    private AudioClip audienceClip;
     /// <summary>
     /// 背景音乐音量参量
     /// </summary>
@@ -213,30 +213,30 @@ public class AudioManager : BaseSingleton<AudioManager>
         _bgMusicVolum = PlayerPrefs.GetFloat(keyBgMusicVolum);
 
         //加载所有音频文件（需要在加载游戏后调用）
-        audioMainMenuBG = Resources.Load<AudioClip>(audioDictionary + "BGMusic");
+        audioMainMenuBG = Resources.Load<AudioClip>(audioDirectory + "BGMusic");
         // Resources.Load returns null for a missing file, and the play methods below only guard
         // some of these.
-        audioNoremalButton = Resources.Load<AudioClip>(audioDictionary + "BackButton");
-        audioSelectButton = Resources.Load<AudioClip>(audioDictionary + "SelectButton");
-        audioLove = Resources.Load<AudioClip>(audioDictionary + "0");
-        audioFifteen = Resources.Load<AudioClip>(audioDictionary + "15");
-        audioThirty = Resources.Load<AudioClip>(audioDictionary + "30");
-        audioForty = Resources.Load<AudioClip>(audioDictionary + "40");
-        audioAdvantage = Resources.Load<AudioClip>(audioDictionary + "advantage");
-        audioAll = Resources.Load<AudioClip>(audioDictionary + "all");
-        audioDeuce = Resources.Load<AudioClip>(audioDictionary + "deuce");
-        audioFault = Resources.Load<AudioClip>(audioDictionary + "fault");
-        audioDoubleFault = Resources.Load<AudioClip>(audioDictionary + "DF");
-        audioOut = Resources.Load<AudioClip>(audioDictionary + "out");
-        audioOut2 = Resources.Load<AudioClip>(audioDictionary + "out2");
-        audioReceiver = Resources.Load<AudioClip>(audioDictionary + "receiver");
-        audioServer = Resources.Load<AudioClip>(audioDictionary + "server");
-        audioSurprise = Resources.Load<AudioClip>(audioDictionary + "surprise");
-        audioWinGland = Resources.Load<AudioClip>(audioDictionary + "WinGland");
-        audioWinOneGame = Resources.Load<AudioClip>(audioDictionary + "WinOneGame");
-        audioTennisCrapNet = Resources.Load<AudioClip>(audioDictionary + "TennisCrapNet");
+        audioNoremalButton = Resources.Load<AudioClip>(audioDirectory + "BackButton");
+        audioSelectButton = Resources.Load<AudioClip>(audioDirectory + "SelectButton");
+        audioLove = Resources.Load<AudioClip>(audioDirectory + "0");
+        audioFifteen = Resources.Load<AudioClip>(audioDirectory + "15");
+        audioThirty = Resources.Load<AudioClip>(audioDirectory + "30");
+        audioForty = Resources.Load<AudioClip>(audioDirectory + "40");
+        audioAdvantage = Resources.Load<AudioClip>(audioDirectory + "advantage");
+        audioAll = Resources.Load<AudioClip>(audioDirectory + "all");
+        audioDeuce = Resources.Load<AudioClip>(audioDirectory + "deuce");
+        audioFault = Resources.Load<AudioClip>(audioDirectory + "fault");
+        audioDoubleFault = Resources.Load<AudioClip>(audioDirectory + "DF");
+        audioOut = Resources.Load<AudioClip>(audioDirectory + "out");
+        audioOut2 = Resources.Load<AudioClip>(audioDirectory + "out2");
+        audioReceiver = Resources.Load<AudioClip>(audioDirectory + "receiver");
+        audioServer = Resources.Load<AudioClip>(audioDirectory + "server");
+        audioSurprise = Resources.Load<AudioClip>(audioDirectory + "surprise");
+        audioWinGland = Resources.Load<AudioClip>(audioDirectory + "WinGland");
+        audioWinOneGame = Resources.Load<AudioClip>(audioDirectory + "WinOneGame");
+        audioTennisCrapNet = Resources.Load<AudioClip>(audioDirectory + "TennisCrapNet");
 
-        audioLause = Resources.Load<AudioClip>(audioDictionary + "lause");
+        audioLause = Resources.Load<AudioClip>(audioDirectory + "lause");
     }
     /// <summary>
     /// 游戏退出时释放资源

@@ -25,9 +25,9 @@ public class Util
         // Solves y + v·t + g·t²/2 = 0 and returns the earliest non-negative root. For example, y
         // 1.25 and v 0 give ±0.707, returning 0.707. startPositionY must be at least 0, or a slow
         // ball gets NaN from the square root.
-        float temp = Mathf.Sqrt(ballVelocityY * ballVelocityY - -2f * -gravity * startPositionY);
-        float timeA = (-ballVelocityY + temp) / gravity;
-        float timeB = (-ballVelocityY - temp) / gravity;
+        float root = Mathf.Sqrt(ballVelocityY * ballVelocityY - -2f * -gravity * startPositionY);
+        float timeA = (-ballVelocityY + root) / gravity;
+        float timeB = (-ballVelocityY - root) / gravity;
         if (timeA >= 0 && timeB >= 0)
         {
             return timeA < timeB ? timeA : timeB;
@@ -43,7 +43,6 @@ public class Util
         float delta = v_y * v_y + 2f * gravity * bounceHeight;
         if (delta < 0)
         {
-            delta = 0;
             return speedZScaleFactor;
         }
         // Earliest non-negative time to reach bounceHeight. For example, v_y 5 and height 1.25
@@ -75,8 +74,6 @@ public class Util
         }
         else
         {
-            // 计算到达网的时刻
-            float time = Mathf.Abs(currentPosition.z) / speedZ;
             return 0;
         }
     }
