@@ -132,7 +132,7 @@ public class CameraController : MonoBehaviour {
 	{
         if (_sceneController.CurrentGameState == GameState.GameTutorial)
         {
-            TutorialManager.Instance.HidTips();
+            TutorialManager.Instance.HideTips();
         }
 		character = GameObject.FindGameObjectWithTag(targetPlayerTag).transform;
 		transform.position = startPosition;

@@ -188,18 +188,18 @@ public class ComputerController : MonoBehaviour
         }
         if (_sceneController.CurrentGameState == GameState.OpeningAnimation)
         {
-            InitlizeGame();
+            InitializeGame();
         }
         else
         {
-            InitlizeTutorlize();
+            InitializeTutorial();
         }
     }
     bool catchBall = true;
     /**
      * 初始化
      */
-    public void InitlizeGame(bool needKillTween = false)
+    public void InitializeGame(bool needKillTween = false)
     {
         if (needKillTween)
         {
@@ -301,7 +301,7 @@ public class ComputerController : MonoBehaviour
     /**
      * 教程初始化
      */
-    private void InitlizeTutorlize()
+    private void InitializeTutorial()
     {
         // A negative factor narrows the return range so tutorial shots stay near the centre. Full
         // spin and top speed are set here too.

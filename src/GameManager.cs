@@ -54,7 +54,7 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// ResetPromotionField treats this value as a sum of field weights: Hard 3, Clay 4, Grass 5.
     /// </summary>
-    private const string keyPromitionField = "proField";
+    private const string keyPromotionField = "proField";
 
     #endregion
     #region  变量和属性
@@ -79,7 +79,7 @@ public class GameManager : MonoBehaviour
 
     private bool FXIsOn = true;
     private bool tieBreakIsOn = true;
-    private FieldMode selectedFiled;
+    private FieldMode selectedField;
     private int difficultyLevel = 1;
 
     private bool currentPlayerIsMan;
@@ -128,7 +128,7 @@ public class GameManager : MonoBehaviour
         PlayerPrefs.SetInt(keyTieBreak, 1);
         PlayerPrefs.SetInt(keyPromotionLevel, -1);
         PlayerPrefs.SetInt(keyMoney, 250000);
-        PlayerPrefs.SetInt(keyPromitionField, 0);
+        PlayerPrefs.SetInt(keyPromotionField, 0);
         PlayerPrefs.SetInt(keyGames, 4);
         PlayerPrefs.SetInt(keySets, 3);
     }
@@ -197,8 +197,8 @@ public class GameManager : MonoBehaviour
     }
     public FieldMode SelectedField
     {
-        set { selectedFiled = value; }
-        get { return selectedFiled; }
+        set { selectedField = value; }
+        get { return selectedField; }
     }
     /// <summary>
     /// The setter and RewardMoney write through to PlayerPrefs on every change.
@@ -260,11 +260,11 @@ public class GameManager : MonoBehaviour
     public void ClearPromotionLevel()
     {
         promotionLevel = -1;
-        PlayerPrefs.SetInt(selectedFiled.ToString() + keyPromotionLevel, -1);
+        PlayerPrefs.SetInt(selectedField.ToString() + keyPromotionLevel, -1);
         for (int i = 0; i < 16; i++)
         {
-            PlayerPrefs.DeleteKey(selectedFiled.ToString() + "PID" + (i * 2).ToString());
-            PlayerPrefs.DeleteKey(selectedFiled.ToString() + "PID" + (i * 2 + 1).ToString());
+            PlayerPrefs.DeleteKey(selectedField.ToString() + "PID" + (i * 2).ToString());
+            PlayerPrefs.DeleteKey(selectedField.ToString() + "PID" + (i * 2 + 1).ToString());
         }
         PlayerPrefs.Save();
     }
@@ -277,11 +277,11 @@ public class GameManager : MonoBehaviour
         set
         {
             promotionLevel = value;
-            PlayerPrefs.SetInt(selectedFiled.ToString() + keyPromotionLevel, value);
+            PlayerPrefs.SetInt(selectedField.ToString() + keyPromotionLevel, value);
         }
         get
         {
-            promotionLevel = PlayerPrefs.GetInt(selectedFiled.ToString() + keyPromotionLevel, -1);
+            promotionLevel = PlayerPrefs.GetInt(selectedField.ToString() + keyPromotionLevel, -1);
             return promotionLevel;
         }
     }
@@ -292,11 +292,11 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public int GetPromotionWinner(string position, int index)
     {
-        return PlayerPrefs.GetInt(selectedFiled.ToString() + position + keyPromotionWinner + index, -1);
+        return PlayerPrefs.GetInt(selectedField.ToString() + position + keyPromotionWinner + index, -1);
     }
     public void SetPromotionWinner(string position, int index, int playerID)
     {
-        PlayerPrefs.SetInt(selectedFiled.ToString() + position + keyPromotionWinner + index, playerID);
+        PlayerPrefs.SetInt(selectedField.ToString() + position + keyPromotionWinner + index, playerID);
     }
 
     /// <summary>
@@ -420,31 +420,31 @@ public class GameManager : MonoBehaviour
                                 int computerGames, int computerSets, int computerScore,
                                 int cw_1, int cw_2, int cw_3, int cw_4, int cw_5, int playerOneServer, int isRight, float firstFouledCount,bool isTB)
     {
-        PlayerPrefs.SetInt(selectedFiled.ToString() + keyPlayerSaveGames, playerGames);
-        PlayerPrefs.SetInt(selectedFiled.ToString() + keyPlayerSaveSets, playerSets);
-        PlayerPrefs.SetInt(selectedFiled.ToString() + keyPlayerSaveScore, playerScore);
-        PlayerPrefs.SetInt(selectedFiled.ToString() + keyPW1, pw_1);
-        PlayerPrefs.SetInt(selectedFiled.ToString() + keyPW2, pw_2);
-        PlayerPrefs.SetInt(selectedFiled.ToString() + keyPW3, pw_3);
-        PlayerPrefs.SetInt(selectedFiled.ToString() + keyPW4, pw_4);
-        PlayerPrefs.SetInt(selectedFiled.ToString() + keyPW5, pw_5);
+        PlayerPrefs.SetInt(selectedField.ToString() + keyPlayerSaveGames, playerGames);
+        PlayerPrefs.SetInt(selectedField.ToString() + keyPlayerSaveSets, playerSets);
+        PlayerPrefs.SetInt(selectedField.ToString() + keyPlayerSaveScore, playerScore);
+        PlayerPrefs.SetInt(selectedField.ToString() + keyPW1, pw_1);
+        PlayerPrefs.SetInt(selectedField.ToString() + keyPW2, pw_2);
+        PlayerPrefs.SetInt(selectedField.ToString() + keyPW3, pw_3);
+        PlayerPrefs.SetInt(selectedField.ToString() + keyPW4, pw_4);
+        PlayerPrefs.SetInt(selectedField.ToString() + keyPW5, pw_5);
 
-        PlayerPrefs.SetInt(selectedFiled.ToString() + keyComputerSaveGames, computerGames);
-        PlayerPrefs.SetInt(selectedFiled.ToString() + keyComputerSaveSets, computerSets);
-        PlayerPrefs.SetInt(selectedFiled.ToString() + keyComputerSaveScore, computerScore);
-        PlayerPrefs.SetInt(selectedFiled.ToString() + keyCW1, cw_1);
-        PlayerPrefs.SetInt(selectedFiled.ToString() + keyCW2, cw_2);
-        PlayerPrefs.SetInt(selectedFiled.ToString() + keyCW3, cw_3);
-        PlayerPrefs.SetInt(selectedFiled.ToString() + keyCW4, cw_4);
-        PlayerPrefs.SetInt(selectedFiled.ToString() + keyCW5, cw_5);
+        PlayerPrefs.SetInt(selectedField.ToString() + keyComputerSaveGames, computerGames);
+        PlayerPrefs.SetInt(selectedField.ToString() + keyComputerSaveSets, computerSets);
+        PlayerPrefs.SetInt(selectedField.ToString() + keyComputerSaveScore, computerScore);
+        PlayerPrefs.SetInt(selectedField.ToString() + keyCW1, cw_1);
+        PlayerPrefs.SetInt(selectedField.ToString() + keyCW2, cw_2);
+        PlayerPrefs.SetInt(selectedField.ToString() + keyCW3, cw_3);
+        PlayerPrefs.SetInt(selectedField.ToString() + keyCW4, cw_4);
+        PlayerPrefs.SetInt(selectedField.ToString() + keyCW5, cw_5);
 
         PlayerPrefs.SetInt( SelectedField.ToString() + keyPlayerSaveServer, playerOneServer);
         PlayerPrefs.SetFloat( SelectedField.ToString() + keyPlayerSaveFirstFouledCount, firstFouledCount);
 
-        PlayerPrefs.SetInt(selectedFiled.ToString() + keyServerIsRight, isRight);
+        PlayerPrefs.SetInt(selectedField.ToString() + keyServerIsRight, isRight);
 
-        PlayerPrefs.SetInt(selectedFiled.ToString() + "alreadySave", 1);
-        PlayerPrefs.SetInt(selectedFiled.ToString() + "ISTB", isTB ? 1 : 0);
+        PlayerPrefs.SetInt(selectedField.ToString() + "alreadySave", 1);
+        PlayerPrefs.SetInt(selectedField.ToString() + "ISTB", isTB ? 1 : 0);
     }
     /// <summary>
     /// Restores the snapshot into the ref arguments, with missing keys reading as 0. It also clears
@@ -455,38 +455,38 @@ public class GameManager : MonoBehaviour
                                 ref int computerGames, ref int computerSets, ref int computerScore,
                                 ref int cw_1, ref int cw_2, ref int cw_3, ref int cw_4, ref int cw_5,ref int serverIsRight, ref float firstFouledCount)
     {
-        playerGames = PlayerPrefs.GetInt(selectedFiled.ToString() + keyPlayerSaveGames, 0);
-        playerSets = PlayerPrefs.GetInt(selectedFiled.ToString() + keyPlayerSaveSets, 0);
-        playerScore = PlayerPrefs.GetInt(selectedFiled.ToString() + keyPlayerSaveScore, 0);
-        pw_1 = PlayerPrefs.GetInt(selectedFiled.ToString() + keyPW1, 0);
-        pw_2 = PlayerPrefs.GetInt(selectedFiled.ToString() + keyPW2, 0);
-        pw_3 = PlayerPrefs.GetInt(selectedFiled.ToString() + keyPW3, 0);
-        pw_4 = PlayerPrefs.GetInt(selectedFiled.ToString() + keyPW4, 0);
-        pw_5 = PlayerPrefs.GetInt(selectedFiled.ToString() + keyPW5, 0);
+        playerGames = PlayerPrefs.GetInt(selectedField.ToString() + keyPlayerSaveGames, 0);
+        playerSets = PlayerPrefs.GetInt(selectedField.ToString() + keyPlayerSaveSets, 0);
+        playerScore = PlayerPrefs.GetInt(selectedField.ToString() + keyPlayerSaveScore, 0);
+        pw_1 = PlayerPrefs.GetInt(selectedField.ToString() + keyPW1, 0);
+        pw_2 = PlayerPrefs.GetInt(selectedField.ToString() + keyPW2, 0);
+        pw_3 = PlayerPrefs.GetInt(selectedField.ToString() + keyPW3, 0);
+        pw_4 = PlayerPrefs.GetInt(selectedField.ToString() + keyPW4, 0);
+        pw_5 = PlayerPrefs.GetInt(selectedField.ToString() + keyPW5, 0);
 
-        computerGames = PlayerPrefs.GetInt(selectedFiled.ToString() + keyComputerSaveGames, 0);
-        computerSets = PlayerPrefs.GetInt(selectedFiled.ToString() + keyComputerSaveSets, 0);
-        computerScore = PlayerPrefs.GetInt(selectedFiled.ToString() + keyComputerSaveScore, 0);
-        cw_1 = PlayerPrefs.GetInt(selectedFiled.ToString() + keyCW1, 0);
-        cw_2 = PlayerPrefs.GetInt(selectedFiled.ToString() + keyCW2, 0);
-        cw_3 = PlayerPrefs.GetInt(selectedFiled.ToString() + keyCW3, 0);
-        cw_4 = PlayerPrefs.GetInt(selectedFiled.ToString() + keyCW4, 0);
-        cw_5 = PlayerPrefs.GetInt(selectedFiled.ToString() + keyCW5, 0);
+        computerGames = PlayerPrefs.GetInt(selectedField.ToString() + keyComputerSaveGames, 0);
+        computerSets = PlayerPrefs.GetInt(selectedField.ToString() + keyComputerSaveSets, 0);
+        computerScore = PlayerPrefs.GetInt(selectedField.ToString() + keyComputerSaveScore, 0);
+        cw_1 = PlayerPrefs.GetInt(selectedField.ToString() + keyCW1, 0);
+        cw_2 = PlayerPrefs.GetInt(selectedField.ToString() + keyCW2, 0);
+        cw_3 = PlayerPrefs.GetInt(selectedField.ToString() + keyCW3, 0);
+        cw_4 = PlayerPrefs.GetInt(selectedField.ToString() + keyCW4, 0);
+        cw_5 = PlayerPrefs.GetInt(selectedField.ToString() + keyCW5, 0);
 
         // A stored 0, or no stored value, reads back as player one serving.
         currentIsPlayerOneServer = PlayerPrefs.GetInt(SelectedField.ToString() +keyPlayerSaveServer, 0) == 0;
         firstFouledCount = PlayerPrefs.GetFloat(SelectedField.ToString() +keyPlayerSaveFirstFouledCount, 0);
 
-        serverIsRight = PlayerPrefs.GetInt(selectedFiled.ToString() + keyServerIsRight, 0);
+        serverIsRight = PlayerPrefs.GetInt(selectedField.ToString() + keyServerIsRight, 0);
 
-        PlayerPrefs.SetInt(selectedFiled.ToString() + "alreadySave", 0);
+        PlayerPrefs.SetInt(selectedField.ToString() + "alreadySave", 0);
     }
 
 
 
     public bool PromotionIsAlreadyPlay()
     {
-        return PlayerPrefs.GetInt(selectedFiled.ToString() + "alreadySave", 0) == 1;
+        return PlayerPrefs.GetInt(selectedField.ToString() + "alreadySave", 0) == 1;
     }
 
     public void SavePromotionMap(string position, int positionIndex, int playerId)
@@ -581,15 +581,15 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public int GetPromotionField()
     {
-        return PlayerPrefs.GetInt(keyPromitionField, 0);
+        return PlayerPrefs.GetInt(keyPromotionField, 0);
     }
     /// <summary>
     /// Adds one field's weight to the progress sum.
     /// </summary>
     public void SetPromotionField(int field)
     {
-        int progress = PlayerPrefs.GetInt(keyPromitionField, 0);
-        PlayerPrefs.SetInt(keyPromitionField, progress + field);
+        int progress = PlayerPrefs.GetInt(keyPromotionField, 0);
+        PlayerPrefs.SetInt(keyPromotionField, progress + field);
         print("加入晋级赛： " + progress + field);
     }
 
@@ -601,7 +601,7 @@ public class GameManager : MonoBehaviour
     {
         // Each weight combination gives a distinct total; all three fields give 12. Resetting Clay
         // from 12 leaves 8. A total that does not hold the field is left unchanged and only logged.
-        int progress = PlayerPrefs.GetInt(keyPromitionField, 0);
+        int progress = PlayerPrefs.GetInt(keyPromotionField, 0);
 
         switch (mode)
         {
@@ -610,7 +610,7 @@ public class GameManager : MonoBehaviour
                     if (progress == 3 || progress == 7 || progress == 8 || progress == 12)
                     {
                         progress -= 3;
-                        PlayerPrefs.SetInt(keyPromitionField, progress);
+                        PlayerPrefs.SetInt(keyPromotionField, progress);
                     }
                     else
                     {
@@ -623,7 +623,7 @@ public class GameManager : MonoBehaviour
                     if (progress == 4 || progress == 7 || progress == 9 || progress == 12)
                     {
                         progress -= 4;
-                        PlayerPrefs.SetInt(keyPromitionField, progress);
+                        PlayerPrefs.SetInt(keyPromotionField, progress);
                     }
                     else
                     {
@@ -636,7 +636,7 @@ public class GameManager : MonoBehaviour
                     if (progress == 5 || progress == 8 || progress == 9 || progress == 12)
                     {
                         progress -= 5;
-                        PlayerPrefs.SetInt(keyPromitionField, progress);
+                        PlayerPrefs.SetInt(keyPromotionField, progress);
                     }
                     else
                     {

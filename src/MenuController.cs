@@ -411,7 +411,7 @@ public class MenuController : MonoBehaviour {
         showBreakPoint = true;
     }
 
-    public void RecoreConvertedBreakPoint(PlayerTag t) {
+    public void RecordConvertedBreakPoint(PlayerTag t) {
         switch (t) {
             case PlayerTag.Computer:
             case PlayerTag.People2:
@@ -501,7 +501,7 @@ public class MenuController : MonoBehaviour {
                 break;
         }
 
-        tempWinPanel.SwithButton(playerWinGameCount, computerWinGameCount);
+        tempWinPanel.SwitchButton(playerWinGameCount, computerWinGameCount);
         tempWinPanel.SetPlayerPar(playerWinGameCount, _sceneController.GetFirstServe(PlayerTag.People), 
             _sceneController.GetAcesCount(PlayerTag.People), _playerController.maxServeSpeed, 
             _sceneController.playerScorePoint, playerConverPoint);

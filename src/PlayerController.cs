@@ -285,11 +285,11 @@ public class PlayerController : MonoBehaviour
 
 		if (_sceneController.CurrentGameState == GameState.OpeningAnimation)
         {
-			InitlizeGame(false);
+			InitializeGame(false);
         }
 		else
         {
-			InitlizeTutorlize();
+			InitializeTutorial();
 		}
     }
     void SwitchCameraState(CameraState state)
@@ -300,7 +300,7 @@ public class PlayerController : MonoBehaviour
     /// <summary>
     /// Passing true kills every DOTween tween in the scene, not only this player's.
     /// </summary>
-    public void InitlizeGame(bool needKillTween)
+    public void InitializeGame(bool needKillTween)
     {
 		if (needKillTween)
 		{
@@ -358,7 +358,7 @@ public class PlayerController : MonoBehaviour
         }
 
 		// hat and headBand are incremented here so -1 (none) counts as 0; because this runs on
-		// every InitlizeGame call, the bonus grows each time it is called again.
+		// every InitializeGame call, the bonus grows each time it is called again.
 		hat++;
 		// Each equipped item adds 0.02 to the top-spin range. For example, hat index 1 (2 after
 		// the increment) with racket 3 gives 0.8 + 5 * 0.02 = 0.9.
@@ -382,7 +382,7 @@ public class PlayerController : MonoBehaviour
 		}
 	}
 
-	void InitlizeTutorlize()
+	void InitializeTutorial()
     {
 		currentState = PlayerState.Bounce;
 		currentAnimator.SetTrigger("bounce");

@@ -123,33 +123,33 @@ public class PromotionPanel : MonoBehaviour
     IEnumerator InitPromotionLevel3()
     {
         yield return new WaitForSeconds(0.3f);
-        int tempComuterWinner = -1;
+        int tempComputerWinner = -1;
         if (leftUpperPanel.upPlayerID == _gameManager.currentPlayerID
                             || leftUpperPanel.bottomPlayerID == _gameManager.currentPlayerID)
         {
-            tempComuterWinner = rightUpperPanel.GetCurrentWinner(362880);
+            tempComputerWinner = rightUpperPanel.GetCurrentWinner(362880);
         }
         else
         {
-            tempComuterWinner = leftUpperPanel.GetCurrentWinner(362880);
+            tempComputerWinner = leftUpperPanel.GetCurrentWinner(362880);
         }
 
         if (_gameManager.CurrentPlayerIsMan)
         {
             imagePlayer1.sprite = _gameManager.manHeadSprites[_gameManager.currentPlayerID];
-            imagePlayer2.sprite = _gameManager.manHeadSprites[tempComuterWinner];
+            imagePlayer2.sprite = _gameManager.manHeadSprites[tempComputerWinner];
         }
         else
         {
             imagePlayer1.sprite = _gameManager.womanHeadSprites[_gameManager.currentPlayerID];
-            imagePlayer2.sprite = _gameManager.womanHeadSprites[tempComuterWinner];
+            imagePlayer2.sprite = _gameManager.womanHeadSprites[tempComputerWinner];
         }
         imagePlayer1.gameObject.SetActive(true);
         imagePlayer2.gameObject.SetActive(true);
         imageQuestionMask1.SetActive(false);
         imageQuestionMask2.SetActive(false);
 
-        _gameManager.currentComputerID = tempComuterWinner;
+        _gameManager.currentComputerID = tempComputerWinner;
         _gameManager.CurrentComputerName = imagePlayer2.sprite.name;
         yield break;
     }

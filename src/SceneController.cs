@@ -77,7 +77,7 @@ public class SceneController : MonoBehaviour
     /// <summary>
     /// This resets the point and serve statistics between sets but keeps the set and game tallies.
     /// </summary>
-    private void InitlizeGame()
+    private void InitializeGame()
     {
         isRightServer = true;
         playerScore = 0;
@@ -135,13 +135,13 @@ public class SceneController : MonoBehaviour
                 // and QuickGame reach it, since TwoPlayer skips it.
                 if (PlayerPrefs.GetInt("FirstInGame", 0) == 0)
                 {
-                    InitlizeTutorlize();
+                    InitializeTutorial();
                     currentGameState = GameState.GameTutorial;
                 }
                 else
                 {
                     tutorlizeUI.SetActive(false);
-                    InitlizePlayer();
+                    InitializePlayer();
                 }
 
                 break;
@@ -162,7 +162,7 @@ public class SceneController : MonoBehaviour
                 currentComputer.GetComponent<PlayerController>().currentPlayerTag = PlayerTag.People2;
                 currentComputer.tag = "Player2";
                 tutorlizeUI.SetActive(false);
-                InitlizePlayer();
+                InitializePlayer();
                 break;
         }
 
@@ -178,7 +178,7 @@ public class SceneController : MonoBehaviour
             _audioManager.PeriodIsTB = PlayerPrefs.GetInt(_gameManager.SelectedField.ToString() + "ISTB", 0) == 1 ? true : false;
 
             isRightServer = serverSide == 0 ? true : false;
-            // InitlizePlayer picked the server before the save was read; StartGame sets both sides up.
+            // InitializePlayer picked the server before the save was read; StartGame sets both sides up.
             servePlayer = _gameManager.CurrentIsPlayerOneServer ? PlayerTag.People : PlayerTag.Computer;
             _MenuController.SwitchServeImage(servePlayer);
             resumedServe = true;
@@ -202,9 +202,9 @@ public class SceneController : MonoBehaviour
 
     /// <summary>
     /// The tutorial always has the player serving, and it fixes the same court positions used by
-    /// InitlizePlayer.
+    /// InitializePlayer.
     /// </summary>
-    private void InitlizeTutorlize()
+    private void InitializeTutorial()
     {
         servePlayer = PlayerTag.People; //玩家发球
 
@@ -243,7 +243,7 @@ public class SceneController : MonoBehaviour
     /// This sets the serving side and the starting game counts for each mode. It must run before
     /// Start, because it assigns _MenuController, which Start uses.
     /// </summary>
-    public void InitlizePlayer()
+    public void InitializePlayer()
     {
         switch (_gameManager.CurrentPlayerMode)
         {
@@ -406,7 +406,7 @@ public class SceneController : MonoBehaviour
                     }
 
                     currentGameState = GameState.IsGaming;
-                    InitlizeGame();
+                    InitializeGame();
                     ReserverBall(false, -1);
                 }
                 break;
@@ -450,7 +450,7 @@ public class SceneController : MonoBehaviour
                         }
 
                         currentGameState = GameState.IsGaming;
-                        InitlizeGame();
+                        InitializeGame();
                         ReserverBall(false, -1);
                     }
                 }
@@ -480,7 +480,7 @@ public class SceneController : MonoBehaviour
                         }
 
                         currentGameState = GameState.IsGaming;
-                        InitlizeGame();
+                        InitializeGame();
                         ReserverBall(false, -1);
                     }
                 }
@@ -1156,7 +1156,7 @@ public class SceneController : MonoBehaviour
             // The game counts as a converted break only when the side that won it was not serving.
             if (servePlayer == PlayerTag.Computer)
             {
-                _MenuController.RecoreConvertedBreakPoint(servePlayer);
+                _MenuController.RecordConvertedBreakPoint(servePlayer);
             }
 
             playerWinSetCount++;
@@ -1245,7 +1245,7 @@ public class SceneController : MonoBehaviour
         {
             if (servePlayer == PlayerTag.People)
             {
-                _MenuController.RecoreConvertedBreakPoint(servePlayer);
+                _MenuController.RecordConvertedBreakPoint(servePlayer);
             }
 
             computerWinSetCount++;

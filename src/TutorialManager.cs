@@ -54,7 +54,7 @@ public class TutorialManager : MonoBehaviour
     /// <summary>
     /// 隐藏动画提示信息
     /// </summary>
-    public void HidTips()
+    public void HideTips()
     {
         tips[tipsIndex].SetActive(false);
         // Undoes the pause that ShowTips applies from tip 2 onward.
@@ -106,7 +106,7 @@ public class TutorialManager : MonoBehaviour
         if (tipsIndex == 1)
         {
   
-            HidTips();
+            HideTips();
             return true;
               
         }
@@ -119,7 +119,7 @@ public class TutorialManager : MonoBehaviour
             if (angle > 120 && angle < 160 && touchDirection.sqrMagnitude > 100)
             {
              
-                HidTips();
+                HideTips();
 				return true;
                 
             }
@@ -134,7 +134,7 @@ public class TutorialManager : MonoBehaviour
             if (angle >20 && angle <80 && touchDirection.sqrMagnitude > 100)
             {
               
-                HidTips();
+                HideTips();
 				return true;
              
             }
@@ -145,15 +145,15 @@ public class TutorialManager : MonoBehaviour
         {
             // Clears any pause left by ShowTips before gameplay resumes.
             Time.timeScale = 1f;
-            _sceneController.InitlizePlayer();
+            _sceneController.InitializePlayer();
             tutorialUI.SetActive(false);
             // _computerController is assigned only in Promotion and QuickGame; TwoPlayer has no
             // computer to set up.
             if (_computerController != null)
             {
-                _computerController.InitlizeGame(true);
+                _computerController.InitializeGame(true);
             }
-            _playerController.InitlizeGame(true);
+            _playerController.InitializeGame(true);
 
             _sceneController.SetDelayState();
             StartCoroutine(SwitchGameStart());

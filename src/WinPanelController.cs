@@ -319,7 +319,7 @@ public class WinPanelController : MonoBehaviour
     /// </summary>
     /// <param name="playerWinCount"></param>
     /// <param name="computerWinCount"></param>
-    public void SwithButton(int playerWinCount, int computerWinCount)
+    public void SwitchButton(int playerWinCount, int computerWinCount)
     {
         // Only Quick Game changes the buttons. A side that has won (RoundCount + 1) / 2 sets has
         // won the match, for example 2 of 3 or 3 of 5, so it offers main menu and rematch.
