@@ -5,7 +5,7 @@ using Xunit;
 
 namespace TennisTests
 {
-	/// <summary>The match's jobs (issue 7) played by swipes, touches and clicks through the start program's MiddleScene.</summary>
+	/// <summary>The match played by swipes, touches and clicks through the start program's MiddleScene.</summary>
 	public class MatchTests
 	{
 		const string Hud = "Canvas/GameUI/PanelFraction/", Win = "Canvas/WinPanel/", Up = "swipe 640 300 640 600", Left = "swipe 640 300 280 301", Right = "swipe 640 300 1000 301";

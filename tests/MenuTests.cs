@@ -4,7 +4,7 @@ using Xunit;
 
 namespace TennisTests
 {
-	/// <summary>The main menu's jobs, each through the start program's scenes as a player drives them.</summary>
+	/// <summary>The main menu's screens, each through the start program's scenes as a player drives them.</summary>
 	public class MenuTests
 	{
 		const string W = "wait 1", Pick = "ChoosePlayer/ButtonContinue", Back = "Common/ButtonBack", Slam = "MainUI/ButtonGrandslam", Hard = "ModelSelect/ButtonHard", Go = "Promotion/ButtonContinue", Money = "TopBar/PanelMoney/TextMoney";

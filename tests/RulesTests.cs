@@ -4,7 +4,7 @@ using Xunit;
 
 namespace TennisTests
 {
-	/// <summary>Scoring rules (issue 7) driven through SceneController's public calls in a tournament match.</summary>
+	/// <summary>Scoring rules driven through SceneController's public calls in a tournament match.</summary>
 	public class RulesTests
 	{
 		Game g;
