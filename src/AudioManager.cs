@@ -24,7 +24,7 @@ public class AudioManager : BaseSingleton<AudioManager>
     /// <summary>
     /// 背景音乐音量
     /// </summary>
-    private const string keyBgMusicVolum = "bgMusicVolum";
+    private const string keyBgMusicVolume = "bgMusicVolum";
     #endregion
 
     #region 参数
@@ -66,7 +66,7 @@ public class AudioManager : BaseSingleton<AudioManager>
     /// <summary>
     /// 普通点击按钮音效
     /// </summary>
-    private AudioClip audioNoremalButton;
+    private AudioClip audioNormalButton;
 
     /// <summary>
     /// 选择点击按钮音效
@@ -180,7 +180,7 @@ public class AudioManager : BaseSingleton<AudioManager>
     /// <summary>
     /// 背景音乐音量参量
     /// </summary>
-    private float _bgMusicVolum = 0.7f;
+    private float _bgMusicVolume = 0.7f;
     #endregion
 
     #region 常规方法  
@@ -198,7 +198,7 @@ public class AudioManager : BaseSingleton<AudioManager>
         // Writes the defaults on first run: effects on, music on, music volume 0.5.
         PlayerPrefs.SetInt(keyEffectMusic, 1);
         PlayerPrefs.SetInt(keyBgMusic, 1);
-        PlayerPrefs.SetFloat(keyBgMusicVolum, 0.5f);
+        PlayerPrefs.SetFloat(keyBgMusicVolume, 0.5f);
     }
     /// <summary>
     /// 初始化音频数据(需要在加载游戏后调用)
@@ -210,13 +210,13 @@ public class AudioManager : BaseSingleton<AudioManager>
         _bgMusicIsOn = PlayerPrefs.GetInt(keyBgMusic, 1) == 1;
         // With no saved key, GetFloat returns 0, which overrides the field's initial value of 0.7;
         // FirstLoadGame has to run first to store 0.5.
-        _bgMusicVolum = PlayerPrefs.GetFloat(keyBgMusicVolum);
+        _bgMusicVolume = PlayerPrefs.GetFloat(keyBgMusicVolume);
 
         //加载所有音频文件（需要在加载游戏后调用）
         audioMainMenuBG = Resources.Load<AudioClip>(audioDirectory + "BGMusic");
         // Resources.Load returns null for a missing file, and the play methods below only guard
         // some of these.
-        audioNoremalButton = Resources.Load<AudioClip>(audioDirectory + "BackButton");
+        audioNormalButton = Resources.Load<AudioClip>(audioDirectory + "BackButton");
         audioSelectButton = Resources.Load<AudioClip>(audioDirectory + "SelectButton");
         audioLove = Resources.Load<AudioClip>(audioDirectory + "0");
         audioFifteen = Resources.Load<AudioClip>(audioDirectory + "15");
@@ -280,18 +280,18 @@ public class AudioManager : BaseSingleton<AudioManager>
             periodIsTB = value;
         }
     }
-    public float BgMusicVolum
+    public float BgMusicVolume
     {
         get
         {
-            return _bgMusicVolum;
+            return _bgMusicVolume;
         }
         set
         {
             // Every set also saves the volume to the settings.
-            _bgMusicVolum = value;
+            _bgMusicVolume = value;
 
-            PlayerPrefs.SetFloat(keyBgMusicVolum,_bgMusicVolum);
+            PlayerPrefs.SetFloat(keyBgMusicVolume,_bgMusicVolume);
         }
     }
     /// <summary>
@@ -368,7 +368,7 @@ public class AudioManager : BaseSingleton<AudioManager>
                 curAudio.Play();
                 // The volume is set after Play starts, so the source's previous volume applies for
                 // an instant.
-                curAudio.volume = _bgMusicVolum;
+                curAudio.volume = _bgMusicVolume;
             }
             else
             {
@@ -434,7 +434,7 @@ public class AudioManager : BaseSingleton<AudioManager>
             curAudio.volume = volume;
         }
         // Saves the volume through the property, so it is written to the settings.
-        BgMusicVolum = volume;
+        BgMusicVolume = volume;
     }
     /// <summary>
     /// Same lookup and setup as PlayBgMusic, but it returns the source without playing it.
@@ -486,7 +486,7 @@ public class AudioManager : BaseSingleton<AudioManager>
             switch (tag)
             {
                 case E_AudioClip_Button.NoremalButton:
-                    audioSourceButton.PlayOneShot(audioNoremalButton);
+                    audioSourceButton.PlayOneShot(audioNormalButton);
                     break;
                 case E_AudioClip_Button.SelectButton:
                     audioSourceButton.PlayOneShot(audioSelectButton);

@@ -69,7 +69,7 @@ public class GameManager : MonoBehaviour
 
     public bool ShouldResetEquipment;
     public delegate void voidDelegate();
-    public delegate void voidDelegateWhithPB(Vector3 position, bool showBallArm);
+    public delegate void voidDelegateWithPB(Vector3 position, bool showBallArm);
     public delegate void voidDelegateWithObject(GameObject go);
     public delegate void voidDelegateWithPAndF(Vector3 position, Vector3 faceAt);
     private SystemLanguage _currentLanguage;

@@ -227,9 +227,9 @@ public class PausePanelControl : MonoBehaviour
     /// <param name="firstServices">玩家一发成功率</param>
     /// <param name="aces">玩家打出Ace的次数</param>
     /// <param name="fastestService">玩家最快发球速率</param>
-    /// <param name="totoalPoint">玩家赢得总分</param>
+    /// <param name="totalPoint">玩家赢得总分</param>
     /// <param name="breakPointConver">玩家破发点转化率</param>
-    public void SetPlayerPar(int winCount, string firstServices, int aces, float fastestService, int totoalPoint, string breakPointConver)
+    public void SetPlayerPar(int winCount, string firstServices, int aces, float fastestService, int totalPoint, string breakPointConver)
     {
 		// Only Promotion shows per-set scores. setCount is how many sets have begun: sets up to
 		// setCount show their game count and later ones show "-". For example setCount 2 shows
@@ -282,7 +282,7 @@ public class PausePanelControl : MonoBehaviour
         p_Aces.text = aces.ToString();
         // One decimal place plus the unit, for example 182.46 shows as "182.5km/h".
         p_FastestServe.text = fastestService.ToString("f1") + "km/h";
-        p_TotalPointsWin.text = totoalPoint.ToString();
+        p_TotalPointsWin.text = totalPoint.ToString();
         p_BreakPointsConver.text = breakPointConver;
 
     }
@@ -294,9 +294,9 @@ public class PausePanelControl : MonoBehaviour
     /// <param name="firstServices">计算机一发成功率</param>
     /// <param name="aces">计算机打出Ace的次数</param>
     /// <param name="fastestService">计算机最快发球速率</param>
-    /// <param name="totoalPoint">计算机赢得总分</param>
+    /// <param name="totalPoint">计算机赢得总分</param>
     /// <param name="breakPointConver">计算机破发点转化率</param>
-    public void SetComputerPar(int winCount, string firstServices, int aces, float fastestService, int totoalPoint, string breakPointConver)
+    public void SetComputerPar(int winCount, string firstServices, int aces, float fastestService, int totalPoint, string breakPointConver)
     {
 		// Same rule as the player side, using the computer's per-set counts cw1 to cw5.
 		if(GameManager.Instance.CurrentPlayerMode == PlayerMode.Promotion){
@@ -344,7 +344,7 @@ public class PausePanelControl : MonoBehaviour
         c_FirstServes.text = firstServices;
         c_Aces.text = aces.ToString();
         c_FastestServe.text = fastestService.ToString("f1") + "km/h";
-        c_TotalPointsWin.text = totoalPoint.ToString();
+        c_TotalPointsWin.text = totalPoint.ToString();
         c_BreakPointsConver.text = breakPointConver;
 
     }

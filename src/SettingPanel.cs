@@ -30,7 +30,7 @@ public class SettingPanel : MonoBehaviour {
 		toggleTieBreak.isOn = _gameManager.TieBreakIsOn;
 		toggleEffectMusic.isOn = _audioManager.EffectMusicIsOn;
 		toggleBgMusic.isOn = _audioManager.BgMusicIsOn;
-		sliderBgVolume.value = _audioManager.BgMusicVolum;
+		sliderBgVolume.value = _audioManager.BgMusicVolume;
 	}
 
 	// Listeners are added after the first OnEnable has set the controls, so showing a value does

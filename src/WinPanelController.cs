@@ -351,9 +351,9 @@ public class WinPanelController : MonoBehaviour
     /// <param name="firstServices">玩家一发成功率</param>
     /// <param name="aces">玩家打出Ace的次数</param>
     /// <param name="fastestService">玩家最快发球速率</param>
-    /// <param name="totoalPoint">玩家赢得总分</param>
+    /// <param name="totalPoint">玩家赢得总分</param>
     /// <param name="breakPointConver">玩家破发点转化率</param>
-    public void SetPlayerPar(int winCount, string firstServices, int aces, float fastestService, int totoalPoint, string breakPointConver)
+    public void SetPlayerPar(int winCount, string firstServices, int aces, float fastestService, int totalPoint, string breakPointConver)
     {
         switch (_gameManager.CurrentPlayerMode)
         {
@@ -456,7 +456,7 @@ public class WinPanelController : MonoBehaviour
         // The winners field shows the same number as the set count rather than a separate
         // statistic.
         p_Winners.text = winCount.ToString();
-        p_TotalPointsWin.text = totoalPoint.ToString();
+        p_TotalPointsWin.text = totalPoint.ToString();
         p_BreakPointsConver.text = breakPointConver;
     }
 
@@ -467,9 +467,9 @@ public class WinPanelController : MonoBehaviour
     /// <param name="firstServices">计算机一发成功率</param>
     /// <param name="aces">计算机打出Ace的次数</param>
     /// <param name="fastestService">计算机最快发球速率</param>
-    /// <param name="totoalPoint">计算机赢得总分</param>
+    /// <param name="totalPoint">计算机赢得总分</param>
     /// <param name="breakPointConver">计算机破发点转化率</param>
-    public void SetComputerPar(int winCount, string firstServices, int aces, float fastestService, int totoalPoint, string breakPointConver)
+    public void SetComputerPar(int winCount, string firstServices, int aces, float fastestService, int totalPoint, string breakPointConver)
     {
         // The computer reaching the majority of sets means the player lost, so this sets the
         // failure title. If both setters are called, the one called last decides the text.
@@ -554,7 +554,7 @@ public class WinPanelController : MonoBehaviour
         c_FastestServe.text = fastestService.ToString("f1") + "km/h";
 
         c_Winners.text = winCount.ToString();
-        c_TotalPointsWin.text = totoalPoint.ToString();
+        c_TotalPointsWin.text = totalPoint.ToString();
         c_BreakPointsConver.text = breakPointConver;
 
     }
