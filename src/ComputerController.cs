@@ -345,7 +345,7 @@ public class ComputerController : MonoBehaviour
             // Close to the net the opponent intercepts where the ball crosses z = 1.25, the same
             // depth as middlePositionCloseNet, so the ball is met on the volley instead of after
             // the bounce.
-            float tempTime = Mathf.Abs(1.25f - startPosition.z) / ballVelocity.z;
+            float tempTime = Mathf.Abs(middlePositionCloseNet.z - startPosition.z) / ballVelocity.z;
             finalTarget = ballVelocity * tempTime + startPosition;
             finalTarget.y = 0;
         }

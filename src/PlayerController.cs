@@ -893,7 +893,7 @@ public class PlayerController : MonoBehaviour
 				case PlayerTag.People2:
 					// This divides by the signed ball z speed, which is negative when the ball
 					// comes toward player 2. It differs from the Abs form used for player 1.
-					timeToNet = Mathf.Abs((1.25f - startPosition.z)) / (ballVelocity.z);
+					timeToNet = Mathf.Abs((middlePositionCloseNet2.z - startPosition.z)) / (ballVelocity.z);
 					break;
 				default:
 					break;
