@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class BorderManager : MonoBehaviour
 {
-    public BorderManager()
-    {
-    }
-
     /// <summary>
     /// Called when the trigger enters.
     /// </summary>
